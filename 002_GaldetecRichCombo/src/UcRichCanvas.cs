@@ -1,0 +1,1047 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+
+using Galdetec.Lib;
+
+using Console = System.Console;
+using Graphics = System.Drawing.Graphics;
+
+namespace Galdetec.RichCombo
+{
+    /// <summary>
+    /// リッチテキストエディタ風のユーザーコントロール。
+    /// </summary>
+    public partial class UcRichCanvas : UserControl
+    {
+        /// <summary>
+        /// デフォルトのコンストラクター。
+        /// </summary>
+        public UcRichCanvas()
+        {
+            InitializeComponent();
+
+            this.DocView = new DocumentViewImpl();
+
+            this.scrollpane_ = new ScrollpaneImpl();
+
+            highlight_ = new HighlightImpl();
+        }
+
+        // ========
+        /// <summary>
+        /// 仮想スクロールパネルの情報を更新します。
+        /// </summary>
+        public void RefreshScrollpane()
+        {
+            this.Scrollpane.SetClientareaSize(this.Size);
+            this.Scrollpane.SetSliderboxBy(this.DocView.AppearDataSize);
+        }
+
+        // ========
+        /// <summary>この UserControl をリサイズします。</summary>
+        private void UcRichCanvas_Resize(object sender, System.EventArgs e)
+        {
+            this.RefreshScrollpane();
+        }
+
+        // ========
+        /// <summary>この UserControl を描画します。</summary>
+        private void UcRichCanvas_Paint(object sender, PaintEventArgs e)
+        {
+            Graphics g = e.Graphics;
+
+            // --------
+            // リッチテキストを描きます。
+            foreach (Span span in this.DocView.Model.SpanList)
+            {
+                // Every coordinate drawn below is document space minus Scrollpane.ViewBounds,
+                // which maps the span onto the visible client area.
+                if (span is StringSpanViewImpl)
+                {
+                    // 文字列スパンを描画します。
+
+                    StringSpanViewImpl strSpan = (StringSpanViewImpl)span;
+
+                    bool isClueLine = false;
+
+                    // A string span whose first character is a newline acts as a line marker. It
+                    // is drawn as a crossed box, and its text is never rendered.
+                    if (0 < strSpan.Model.Text.Count && strSpan.Model.Text[0].Model.IsNewline)
+                    {
+                        isClueLine = true;
+                    }
+
+                    if (isClueLine)
+                    {
+                        // 糸口の文字列は描かれません。
+                        // 糸口の文字列には座標が指定されていますが、糸口がそれを無視するのです。
+
+                        CharViewImpl charView = strSpan.Model.Text[0];
+
+                        if (charView.IsHighlighted)
+                        {
+                            g.FillRectangle(Brushes.Blue, charView.Bounds.X - Scrollpane.ViewBounds.X, charView.Bounds.Y - Scrollpane.ViewBounds.Y, charView.Bounds.Width, charView.Bounds.Height);
+                        }
+
+                        g.DrawRectangle(Pens.Silver, charView.Bounds.X - Scrollpane.ViewBounds.X, charView.Bounds.Y - Scrollpane.ViewBounds.Y, charView.Bounds.Width, charView.Bounds.Height);
+
+                        g.DrawLine(Pens.Silver, new System.Drawing.Point(charView.Bounds.X + charView.Bounds.Width - Scrollpane.ViewBounds.X, charView.Bounds.Y - Scrollpane.ViewBounds.Y), new System.Drawing.Point(charView.Bounds.X - Scrollpane.ViewBounds.X, charView.Bounds.Y + charView.Bounds.Height - Scrollpane.ViewBounds.Y));
+                    }
+                    else
+                    {
+                        // 文章を描画しやすいように、背景を全て同色で塗りつぶします。
+                        g.FillRectangle(strSpan.PaintsBackBrush, strSpan.Bounds.X - Scrollpane.ViewBounds.X, strSpan.Bounds.Y - Scrollpane.ViewBounds.Y, strSpan.Bounds.Width, strSpan.Bounds.Height);
+
+                        foreach (CharViewImpl charView in strSpan.Model.Text)
+                        {
+                            if ('\t' == charView.Model.Value)
+                            {
+                                // タブを描画します。
+
+                                if (charView.IsHighlighted)
+                                {
+                                    g.FillRectangle(Brushes.Blue, charView.Bounds.X - Scrollpane.ViewBounds.X, charView.Bounds.Y - Scrollpane.ViewBounds.Y, charView.Bounds.Width, charView.Bounds.Height);
+                                }
+                                g.DrawRectangle(Pens.Silver, charView.Bounds.X - Scrollpane.ViewBounds.X, charView.Bounds.Y - Scrollpane.ViewBounds.Y, charView.Bounds.Width, charView.Bounds.Height);
+                                g.DrawLine(Pens.Silver, new System.Drawing.Point(charView.Bounds.X + charView.Bounds.Width - Scrollpane.ViewBounds.X, charView.Bounds.Y - Scrollpane.ViewBounds.Y), new System.Drawing.Point(charView.Bounds.X - Scrollpane.ViewBounds.X, charView.Bounds.Y + charView.Bounds.Height - Scrollpane.ViewBounds.Y));
+                            }
+                            else
+                            {
+                                // 文字列を描画します。
+
+                                if (charView.IsHighlighted)
+                                {
+                                    g.FillRectangle(Brushes.Blue, charView.Bounds.X - Scrollpane.ViewBounds.X, charView.Bounds.Y - Scrollpane.ViewBounds.Y, charView.Bounds.Width, charView.Bounds.Height);
+                                }
+                                g.DrawString(charView.ToString(), strSpan.Model.Font, strSpan.PaintsForeBrush, new Rectangle(charView.Bounds.X - Scrollpane.ViewBounds.X, charView.Bounds.Y - Scrollpane.ViewBounds.Y, charView.Bounds.Width, charView.Bounds.Height));
+                                // Width and Height are reduced by 1 because DrawRectangle draws
+                                // one pixel past the given size. Without this, the outline would
+                                // spill into the next cell.
+                                g.DrawRectangle(Pens.Silver, new Rectangle(charView.Bounds.X - Scrollpane.ViewBounds.X, charView.Bounds.Y - Scrollpane.ViewBounds.Y, charView.Bounds.Width - 1, charView.Bounds.Height - 1));
+                            }
+                        }
+                    }
+
+                    if (strSpan.IsMouseOvered)
+                    {
+                        g.DrawRectangle(Pens.Green, new Rectangle(strSpan.Bounds.X - Scrollpane.ViewBounds.X, strSpan.Bounds.Y - Scrollpane.ViewBounds.Y, strSpan.Bounds.Width - 1, strSpan.Bounds.Height - 1));
+                    }
+                }
+                else if (span is PictSpanViewImpl)
+                {
+                    // 画像スパンの描画
+
+                    PictSpanViewImpl pictSpan = (PictSpanViewImpl)span;
+
+                    if (null != pictSpan.ModelRtf.Metafile)
+                    {
+                        g.DrawImage(pictSpan.ModelRtf.Metafile, pictSpan.Bounds.X - this.Scrollpane.ViewBounds.X, pictSpan.Bounds.Y - this.Scrollpane.ViewBounds.Y, pictSpan.Bounds.Width, pictSpan.Bounds.Height);
+                    }
+
+                    // The highlight fill is drawn after the metafile, so a selected picture is
+                    // covered by solid blue rather than tinted.
+                    if (pictSpan.IsHighlighted)
+                    {
+                        g.FillRectangle(Brushes.Blue, pictSpan.Bounds.X - Scrollpane.ViewBounds.X, pictSpan.Bounds.Y - Scrollpane.ViewBounds.Y, pictSpan.Bounds.Width, pictSpan.Bounds.Height);
+                    }
+
+                    if (pictSpan.IsMouseOvered)
+                    {
+                        g.DrawRectangle(Pens.Green, pictSpan.Bounds.X - Scrollpane.ViewBounds.X, pictSpan.Bounds.Y - Scrollpane.ViewBounds.Y, pictSpan.Bounds.Width, pictSpan.Bounds.Height);
+                    }
+                }
+                else if (span is CtrlwardSpanImpl)
+                {
+                    // 制御文字列は描かない。
+
+                }
+                else
+                {
+                    Console.WriteLine("スパン無視");
+                }
+            }
+
+            // --------
+            // カーソルを描きます。
+
+            CaretPos caretPos_ = Util_Caret.CaretToPos(this.DocView.Caret, this.DocView);
+
+            // 縦カーソル、横カーソルが、文字列の範囲からはみ出ないようにします。
+            int charWidth, charHeight;
+
+            // When the caret resolves to no span, the cursor is still drawn, using a 1x1 cell so
+            // the lines have a defined length.
+            if (null == caretPos_.Span)
+            {
+                charWidth = 1;
+                charHeight = 1;
+            }
+            else
+            {
+                // A picture span has no per-character bounds, so the caret is sized to the whole
+                // picture instead of a character.
+                if (caretPos_.Span is PictSpanViewImpl)
+                {
+                    charWidth = caretPos_.Span.Bounds.Width;
+                    charHeight = caretPos_.Span.Bounds.Height;
+                }
+                else
+                {
+                    charWidth = caretPos_.Ch.Bounds.Width;
+                    charHeight = caretPos_.Ch.Bounds.Height;
+                }
+            }
+
+            // caretPosX and caretPosY already subtract the scroll offset, and the DrawLine calls
+            // below subtract ViewBounds again. The caret therefore only lines up with the text
+            // while the view is scrolled to the origin.
+            int caretPosX = this.DocView.Caret.X - this.Scrollpane.ViewBounds.X;
+            int caretPosY = this.DocView.Caret.Y - this.Scrollpane.ViewBounds.Y;
+
+            float penWidth = 2;
+            // The caret is three stacked vertical lines: a 1px white edge on the left, the 2px
+            // blue body, and a 1px black edge on the right, so it stays visible over both
+            // highlighted (blue) and plain (white) backgrounds. With penWidth 2, (int)(penWidth /
+            // 2) is 1, so the lines sit at x-2, x-1 and x+1 around the caret X.
+            g.DrawLine(new Pen(System.Drawing.Color.White, 1), caretPosX - (int)(penWidth / 2) - 1 - this.Scrollpane.ViewBounds.X, caretPosY - this.Scrollpane.ViewBounds.Y, caretPosX - (int)(penWidth / 2) - 1 - this.Scrollpane.ViewBounds.X, caretPosY + charHeight - this.Scrollpane.ViewBounds.Y);
+            g.DrawLine(new Pen(System.Drawing.Color.Blue, (float)penWidth), caretPosX - (int)(penWidth / 2) - this.Scrollpane.ViewBounds.X, caretPosY - this.Scrollpane.ViewBounds.Y, caretPosX - (int)(penWidth / 2) - this.Scrollpane.ViewBounds.X, caretPosY + charHeight - this.Scrollpane.ViewBounds.Y);
+            g.DrawLine(new Pen(System.Drawing.Color.Black, 1), caretPosX + (int)(penWidth / 2) - this.Scrollpane.ViewBounds.X, caretPosY - this.Scrollpane.ViewBounds.Y, caretPosX + (int)(penWidth / 2) - this.Scrollpane.ViewBounds.X, caretPosY + charHeight - this.Scrollpane.ViewBounds.Y);
+            // The three horizontal lines repeat the same white, blue and black pattern along the
+            // bottom edge of the character. They run for charWidth pixels, forming an underline
+            // under the cell the caret is on.
+            g.DrawLine(new Pen(System.Drawing.Color.White, 1), caretPosX - (int)(penWidth / 2) - 1 - this.Scrollpane.ViewBounds.X, caretPosY + charHeight - this.Scrollpane.ViewBounds.Y, caretPosX - (int)(penWidth / 2) - 1 + charWidth - this.Scrollpane.ViewBounds.X, caretPosY + charHeight - this.Scrollpane.ViewBounds.Y);
+            g.DrawLine(new Pen(System.Drawing.Color.Blue, penWidth), caretPosX - (int)(penWidth / 2) - this.Scrollpane.ViewBounds.X, caretPosY + charHeight - this.Scrollpane.ViewBounds.Y, caretPosX - (int)(penWidth / 2) + charWidth - this.Scrollpane.ViewBounds.X, caretPosY + charHeight - this.Scrollpane.ViewBounds.Y);
+            g.DrawLine(new Pen(System.Drawing.Color.Black, 1), caretPosX + (int)(penWidth / 2) - this.Scrollpane.ViewBounds.X, caretPosY + charHeight - this.Scrollpane.ViewBounds.Y, caretPosX + (int)(penWidth / 2) + charWidth - this.Scrollpane.ViewBounds.X, caretPosY + charHeight - this.Scrollpane.ViewBounds.Y);
+
+            // --------
+            // スクロールバーを描きます。
+
+            this.Scrollpane.SetClientareaSize(ClientSize);
+            this.Scrollpane.SetSliderboxBy(this.DocView.AppearDataSize);
+            this.Scrollpane.OnPaint(sender, e, this);
+
+            // The focus frame is drawn last, so it sits above the text and the scrollbars.
+            if (this.Focused)
+            {
+                g.DrawRectangle(new Pen(Color.FromArgb(128, 0, 0, 255), 4), 2, 2, this.ClientSize.Width - 4, this.ClientSize.Height - 4);
+            }
+
+            // --------
+            // 開発調整用の数値の表示。
+
+            CaretImpl chevron;
+
+            int charHeiht = 1;
+            CharViewImpl charView_;
+
+            // The debug readout works out the neighbouring caret positions (up, right, down, left)
+            // from the current one. Each neighbour is moved by the height or width of the
+            // character next to it, and the result goes into the five-row table below.
+            CaretPos caretPos2 = Util_Caret.CaretToPos(DocView.Caret, DocView);
+            CaretImpl char_ = DocView.Caret.Clone();
+            // OnDebugPainted moves the clone char_, not DocView.Caret, so probing the row above
+            // leaves the real caret where it is.
+            Actions_Caret.OnDebugPainted(caretPos2.Pos.Row - 1, 0, caretPos2.IsRightest, char_, DocView);
+            // retsugan.Ch is read without a null check. This assumes that the probed position
+            // always resolves to a character.
+            CaretPos retsugan = Util_Caret.CaretToPos(char_, DocView);
+            charView_ = retsugan.Ch;
+            charHeiht = charView_.Bounds.Height;
+
+            chevron = DocView.Caret.Clone();
+            chevron.Y -= charHeiht;
+
+            caretPos2 = Util_Caret.CaretToPos(DocView.Caret, DocView);
+            CaretImpl chevron2 = DocView.Caret.Clone();
+            chevron2.X += caretPos2.Ch.Bounds.Width;
+
+            caretPos2 = Util_Caret.CaretToPos(DocView.Caret, DocView);
+            CaretImpl chevron3 = DocView.Caret.Clone();
+            chevron3.Y += caretPos2.Ch.Bounds.Height;
+
+            int charWidth_ = 1;
+            caretPos2 = Util_Caret.CaretToPos(DocView.Caret, DocView);
+            char_ = DocView.Caret.Clone();
+            // The clone is moved one column to the left so that the width of the previous
+            // character can be measured. chevron4 is then shifted left by exactly that width.
+            Actions_Caret.OnDebugPainted(caretPos2.Pos.Row, caretPos2.Pos.Column - 1, caretPos2.IsRightest, char_, DocView);
+            retsugan = Util_Caret.CaretToPos(char_, DocView);
+            CharViewImpl charView3 = retsugan.Ch;
+            charWidth_ = charView3.Bounds.Width;
+
+            CaretImpl chevron4 = DocView.Caret.Clone();
+            chevron4.X -= charWidth_;
+
+            string[] ret1 = { "現：", "上：", "右：", "下：", "左：" };
+            CaretImpl[] ret2 = { DocView.Caret, chevron, chevron2, chevron3, chevron4 };
+
+
+            // One line height of the default font is measured once. The five debug rows are
+            // stacked upward from the bottom of the client area, for example with a 12px line the
+            // first row starts at Height-60.
+            int charHeight2 = TextRenderer.MeasureText("鏡", DocumentViewImpl.DEFAULT_FONT).Height;
+            caretPosX = 0;
+            caretPosY = this.ClientSize.Height - 5 * charHeight2;
+
+
+            // The loop count of 5 must match the lengths of ret1 and ret2, which are paired by
+            // index.
+            for (int i = 0; i < 5; i++)
+            {
+                CaretImpl caret = ret2[i];
+                string stringValue = ret1[i];
+
+                g.DrawString(stringValue, DocumentViewImpl.DEFAULT_FONT, Brushes.Blue, new System.Drawing.Point(caretPosX, caretPosY));
+                caretPosX += TextRenderer.MeasureText(stringValue, DocumentViewImpl.DEFAULT_FONT).Width;
+
+                stringValue = new StringBuilder().Append("x=").Append(caret.X).ToString();
+                g.DrawString(stringValue, DocumentViewImpl.DEFAULT_FONT, Brushes.Blue, new System.Drawing.Point(caretPosX, caretPosY));
+                caretPosX += TextRenderer.MeasureText(stringValue, DocumentViewImpl.DEFAULT_FONT).Width;
+
+                stringValue = new StringBuilder().Append("memX=").Append(caret.MemoryX).ToString();
+                g.DrawString(stringValue, DocumentViewImpl.DEFAULT_FONT, Brushes.Blue, new System.Drawing.Point(caretPosX, caretPosY));
+                caretPosX += TextRenderer.MeasureText(stringValue, DocumentViewImpl.DEFAULT_FONT).Width;
+
+                stringValue = new StringBuilder().Append("y=").Append(caret.Y).ToString();
+                g.DrawString(stringValue, DocumentViewImpl.DEFAULT_FONT, Brushes.Blue, new System.Drawing.Point(caretPosX, caretPosY));
+                caretPosX += TextRenderer.MeasureText(stringValue, DocumentViewImpl.DEFAULT_FONT).Width;
+
+                stringValue = new StringBuilder().Append("Right=").Append(caret.IsRightest).ToString();
+                g.DrawString(stringValue, DocumentViewImpl.DEFAULT_FONT, Brushes.Blue, new System.Drawing.Point(caretPosX, caretPosY));
+                caretPosX += TextRenderer.MeasureText(stringValue, DocumentViewImpl.DEFAULT_FONT).Width;
+
+                CaretPos caretPos = Util_Caret.CaretToPos(caret, this.DocView);
+
+                stringValue = new StringBuilder().Append("row=").Append(caretPos.Pos.Row).ToString();
+                g.DrawString(stringValue, DocumentViewImpl.DEFAULT_FONT, Brushes.Blue, new System.Drawing.Point(caretPosX, caretPosY));
+                caretPosX += TextRenderer.MeasureText(stringValue, DocumentViewImpl.DEFAULT_FONT).Width;
+
+                stringValue = new StringBuilder().Append("col=").Append(caretPos.Pos.Column).ToString();
+                g.DrawString(stringValue, DocumentViewImpl.DEFAULT_FONT, Brushes.Blue, new System.Drawing.Point(caretPosX, caretPosY));
+                caretPosX += TextRenderer.MeasureText(stringValue, DocumentViewImpl.DEFAULT_FONT).Width;
+
+                stringValue = new StringBuilder().Append("index=").Append(caretPos.Pos.Index).ToString();
+                g.DrawString(stringValue, DocumentViewImpl.DEFAULT_FONT, Brushes.Blue, new System.Drawing.Point(caretPosX, caretPosY));
+                caretPosX += TextRenderer.MeasureText(stringValue, DocumentViewImpl.DEFAULT_FONT).Width;
+
+                stringValue = new StringBuilder().Append("ch=").Append(caretPos.Ch).ToString();
+                g.DrawString(stringValue, DocumentViewImpl.DEFAULT_FONT, Brushes.Blue, new System.Drawing.Point(caretPosX, caretPosY));
+                caretPosX += TextRenderer.MeasureText(stringValue, DocumentViewImpl.DEFAULT_FONT).Width;
+
+                if (caretPos.Ch.Model.IsNewline)
+                {
+                    stringValue = "＜改行＞";
+                    g.DrawString(stringValue, DocumentViewImpl.DEFAULT_FONT, Brushes.Blue, new System.Drawing.Point(caretPosX, caretPosY));
+                    caretPosX += TextRenderer.MeasureText(stringValue, DocumentViewImpl.DEFAULT_FONT).Width;
+                }
+
+                // After each row, X is reset to the left edge and Y advances one line, so every
+                // caret gets its own row.
+                caretPosX = 0;
+                caretPosY += charHeight2;
+            }
+        }
+
+        // ========
+        /// <summary>この UserControl にマウスが移動します。</summary>
+        private void UcRichCanvas_MouseMove(object sender, MouseEventArgs e)
+        {
+            bool modifiedScrollpaneInfo = false, reliableForPainting = false;
+
+            // The scrollpane reports through ref flags whether its state changed and whether a
+            // repaint is needed. The span loop below may also set the repaint flag.
+            this.Scrollpane.OnMouseMove(ref modifiedScrollpaneInfo, ref reliableForPainting, sender, e, this);
+
+            foreach (Span span in this.DocView.Model.SpanList)
+            {
+                // Hover is tested against e.Location, which is in client coordinates, while
+                // span.Bounds is in document coordinates. The two agree only while the view is not
+                // scrolled.
+                if (span.Bounds.Contains(e.Location))
+                {
+                    span.SetMouseOvered(true);
+                    reliableForPainting = true;
+                }
+                else
+                {
+                    span.SetMouseOvered(false);
+                }
+            }
+
+            // A drag in progress only moves the caret to follow the pointer. Extending the
+            // selection applies only to a plain press without a drag.
+            if (this.IsDraggingHighlight)
+            {
+                // The cases not listed in the switch (no hit) leave the caret where it was.
+                CaretImpl caret = new CaretImpl(e.Location);
+
+                CaretPos caretPos = Util_Caret.CaretToPos(caret, this.DocView);
+
+                switch (caretPos.Hits)
+                {
+                    case Char2Enum.Char:
+                        this.DocView.Caret.SetLocation(caretPos.Ch.Bounds.Location);
+                        break;
+                    case Char2Enum.Pict:
+                        this.DocView.Caret.SetLocation(caretPos.Span.Bounds.Location);
+                        break;
+                }
+                reliableForPainting = true;
+            }
+            else if (this.IsMouseDown)
+            {
+                Util_Document.RefreshCoordinateHighlight(e.Location, this);
+                reliableForPainting = true;
+            }
+
+            if (modifiedScrollpaneInfo)
+            {
+                this.DocView.RefreshCoordinate();
+                RefreshScrollpane();
+            }
+
+            if (reliableForPainting)
+            {
+                // 描画。
+                this.Refresh();
+            }
+        }
+
+        // ========
+        /// <summary>この UserControl にマウスが押されます。</summary>
+        private void UcRichCanvas_MouseDown(object sender, MouseEventArgs e)
+        {
+            // This is set before any hit test, so MouseMove extends the selection even when the
+            // press started on a scrollbar.
+            this.IsMouseDown = true;
+
+            // 再描画する必要があるとき、真。
+            bool reliableForPainting = false, modifiedRichtext = false;
+            Boolean proccessed = false;
+            Boolean clickedOnScrollbar;
+
+            // The vertical scrollbar is tested first and the horizontal one second. The second
+            // call overwrites clickedOnScrollbar, so each result is checked right after its own
+            // call.
+            this.Scrollpane.VScrollbar.OnMouseDown(ref modifiedRichtext, ref reliableForPainting, out clickedOnScrollbar, this.Scrollpane, sender, e, this);
+            if (clickedOnScrollbar)
+            {
+                proccessed = true;
+                System.Console.WriteLine(this.GetType().Name + "#UcRichCanvas_MouseDown:　垂直スクロールバーをマウスダウンしました。");
+            }
+
+            this.Scrollpane.HScrollbar.OnMouseDown(ref modifiedRichtext, ref reliableForPainting, out clickedOnScrollbar, this.Scrollpane, sender, e, this);
+            if (clickedOnScrollbar)
+            {
+                proccessed = true;
+                System.Console.WriteLine(this.GetType().Name + "#UcRichCanvas_MouseDown:　水平スクロールバーをマウスダウンしました。");
+            }
+
+            if (!proccessed)
+            {
+                CaretPos aaa = Util_Caret.CaretToPos(new CaretImpl(e.Location), this.DocView);
+
+                // Pressing on an already highlighted character or picture starts dragging that
+                // selection instead of starting a new one.
+                if (Char2Enum.None != aaa.Hits)
+                {
+                    proccessed = true;
+
+                    if (aaa.Span is StringSpanViewImpl)
+                    {
+                        StringSpanViewImpl strSpan = (StringSpanViewImpl)aaa.Span;
+
+                        if (null != aaa.Ch && aaa.Ch.IsHighlighted)
+                        {
+                            this.SetDraggingHighlight(true);
+                        }
+                        else
+                        {
+                            // 通常の処理に戻る
+                        }
+
+                    }
+                    else if (aaa.Span is PictSpanViewImpl)
+                    {
+                        PictSpanViewImpl pictSpan = (PictSpanViewImpl)aaa.Span;
+
+                        if (pictSpan.IsHighlighted)
+                        {
+                            System.Console.WriteLine(this.GetType().Name + "#UcRichCanvas_MouseDown:　ハイライト表示されている画像を選びました。");
+                            this.SetDraggingHighlight(true);
+                        }
+                        else
+                        {
+                            System.Console.WriteLine(this.GetType().Name + "#UcRichCanvas_MouseDown:　画像を選びました。");
+                        }
+                    }
+                    else
+                    {
+                        // 対応しているスパンと一致しなかった。
+                        System.Console.WriteLine(this.GetType().Name + "#UcRichCanvas_MouseDown:　何かを選びました。※エラー？");
+                    }
+                }
+
+                // Without a drag, the press sets the caret and the highlight anchor at the hit.
+                // Pressing on empty space only takes focus.
+                if (!this.IsDraggingHighlight)
+                {
+                    switch (aaa.Hits)
+                    {
+                        case Char2Enum.Char:
+                            this.DocView.Caret.SetLocation(aaa.Ch.Bounds.Location);
+                            this.Highlight.SetStart(aaa.Span, aaa.Ch, aaa.Pos);
+                            break;
+                        case Char2Enum.Pict:
+                            this.DocView.Caret.SetLocation(aaa.Span.Bounds.Location);
+                            this.Highlight.SetStart(aaa.Span, null, aaa.Pos);
+                            break;
+                        default:
+                            if (!this.Focused)
+                            {
+                                this.Focus();
+                                reliableForPainting = true;
+                            }
+                            break;
+                    }
+                }
+            }
+
+            // A press that hit neither a scrollbar nor any span clears the selection and forces a
+            // layout refresh.
+            if (!proccessed)
+            {
+                Highlight.Clear();
+                modifiedRichtext = true;
+                reliableForPainting = true;
+            }
+
+            // Coordinates are recomputed before the scrollpane refresh, because RefreshScrollpane
+            // reads AppearDataSize from the laid-out document.
+            if (modifiedRichtext)
+            {
+                this.DocView.RefreshCoordinate();
+                RefreshScrollpane();
+            }
+            if (reliableForPainting)
+            {
+                // 描画。
+                this.Refresh();
+            }
+        }
+
+        // ========
+        /// <summary>この UserControl でキーが押されようとします、通常の keydown イベントの前に作用します。</summary>
+        private void UcRichCanvas_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
+        {
+            // 再描画する必要があるとき、真。
+            bool reliableForPainting = false, modifiedRichtext = false;
+
+            // Arrow keys are handled in PreviewKeyDown and marked IsInputKey. Otherwise Windows
+            // Forms treats them as navigation keys, and KeyDown would not see them.
+            if (e.KeyCode == Keys.Down)
+            {
+                // 真下に現れるものを探し出し、暫定しておきます。
+                CaretPos aaa = Util_Caret.CaretToPos(DocView.Caret, DocView);
+
+                // 暫定
+                CaretPos parturiunt = null;
+                CaretImpl unaryCaret = null;
+
+                // The spans are assumed to be ordered by row. The loop stops at the first span two
+                // rows below, and picks the last item on the next row whose X is not to the right
+                // of the caret, falling back to the first item on that row.
+                foreach (Span span in DocView.Model.SpanList)
+                {
+                    Span span_ = span;
+
+                    if (span_.Pos.Row == aaa.Pos.Row + 1)
+                    {
+                        if (span_ is StringSpanViewImpl)
+                        {
+                            StringSpanViewImpl strSpan = (StringSpanViewImpl)span_;
+
+                            foreach (CharViewImpl charView in strSpan.Model.Text)
+                            {
+                                CharViewImpl charView_ = charView;
+
+                                CaretImpl caret = new CaretImpl(charView_.Bounds.Location);
+
+                                CaretPos caretPos = Util_Caret.CaretToPos(caret, DocView);
+
+
+
+                                // The first candidate is always accepted, so a caret to the left
+                                // of everything still lands on the start of the next row.
+                                if (null != parturiunt && this.DocView.Caret.X < charView_.Bounds.X)
+                                {
+                                    break;
+                                }
+
+                                // 真下
+                                unaryCaret = caret;
+                                parturiunt = caretPos;
+                            }
+                        }
+                        else
+                        {
+                            CaretImpl caret = new CaretImpl(span_.Bounds.Location);
+
+                            CaretPos caretPos = Util_Caret.CaretToPos(caret, DocView);
+
+                            if (null != parturiunt && this.DocView.Caret.X < span_.Bounds.X)
+                            {
+                                break;
+                            }
+
+                            // 真下
+                            unaryCaret = caret;
+                            parturiunt = caretPos;
+                        }
+                    }
+                    // もういっこ下の行に移ったなら、検査を終了します。
+                    else if (aaa.Pos.Row + 1 < span_.Pos.Row)
+                    {
+                        break;
+                    }
+                }
+
+                // 移動を行います。
+                if (null != parturiunt)
+                {
+                    // After moving, the highlight anchor is reset to the new position, and any
+                    // existing highlight is cleared so that plain arrow movement never extends a
+                    // selection.
+                    this.DocView.Caret.SetLocation(new System.Drawing.Point(unaryCaret.X, unaryCaret.Y));
+
+                    aaa = Util_Caret.CaretToPos(this.DocView.Caret, this.DocView);
+                    Highlight.SetStart(aaa.Span, aaa.Ch, aaa.Pos);
+
+                    Actions_Caret.OnCursorkeyPressed(aaa.Pos.Row, aaa.Pos.Column, aaa.IsRightest, this.DocView.Caret, this.DocView);
+
+                    // ハイライトが存在するなら消去します。
+                    if (Highlight.IsExists())
+                    {
+                        System.Console.WriteLine("#UcRichCanvas_PreviewKeyDown:　ハイライトが存在するなら消去します。");
+                        Util_Document.ClearHighlight(this);
+                        modifiedRichtext = true;
+                    }
+
+                    reliableForPainting = true;
+                }
+
+                // IsInputKey is set even when there is no row below, so Down is never passed on to
+                // focus navigation.
+                e.IsInputKey = true;
+            }
+            else if (e.KeyCode == Keys.Left)
+            {
+                Util_Caret.LeftKey(ref modifiedRichtext, ref reliableForPainting, this);
+
+                e.IsInputKey = true;
+            }
+            else if (e.KeyCode == Keys.Right)
+            {
+                // 現在のカーソル位置の次の位置を調べます。
+                CaretPos Retsugan2 = Util_Caret.CaretToPos(DocView.Caret, DocView);
+
+                // 暫定
+                CaretPos parturiunt = null;
+                CaretImpl unaryCaret = null;
+
+                foreach (Span span in DocView.Model.SpanList)
+                {
+                    Span span_ = span;
+                    // Right targets the position at index + 1. Inside a string span, indexIm walks
+                    // from the span's start index to find the matching character.
+                    if (span_.ContainsIndex(Retsugan2.Pos.Index + 1))
+                    {
+                        if (span_ is StringSpanViewImpl)
+                        {
+                            StringSpanViewImpl strSpan = (StringSpanViewImpl)span_;
+                            int indexIm = strSpan.Pos.Index;
+
+                            foreach (CharViewImpl charView in strSpan.Model.Text)
+                            {
+                                CharViewImpl charView_ = charView;
+
+                                // まだ見ぬ場所を突き止めたら
+
+                                if (Retsugan2.Pos.Index + 1 == indexIm)
+                                {
+                                    CaretImpl caret = new CaretImpl(charView_.Bounds.Location);
+
+                                    CaretPos caretPos = Util_Caret.CaretToPos(caret, DocView);
+
+                                    // 右！
+                                    unaryCaret = caret;
+                                    parturiunt = caretPos;
+                                    break;
+                                }
+                                indexIm++;
+                            }
+
+                            // Once a character is found, the outer span loop is left too, so a
+                            // later span that also contains the index cannot override it.
+                            if (null != parturiunt)
+                            {
+                                break;
+                            }
+                        }
+                        else
+                        {
+                            // まだ見ぬ場所を突き止めたら
+
+                            if (Retsugan2.Pos.Index + 1 == span_.Pos.Index)
+                            {
+                                CaretImpl caret = new CaretImpl(span_.Bounds.Location);
+
+                                CaretPos caretPos = Util_Caret.CaretToPos(caret, DocView);
+
+                                // 右！
+                                unaryCaret = caret;
+                                parturiunt = caretPos;
+                                break;
+                            }
+                        }
+                    }
+                }
+
+                // 移動を行います。
+                if (null != parturiunt)
+                {
+                    this.DocView.Caret.SetLocation(new System.Drawing.Point(unaryCaret.X, unaryCaret.Y));
+
+                    Retsugan2 = Util_Caret.CaretToPos(this.DocView.Caret, this.DocView);
+                    Highlight.SetStart(Retsugan2.Span, Retsugan2.Ch, Retsugan2.Pos);
+
+                    Actions_Caret.OnCursorkeyPressed(Retsugan2.Pos.Row, Retsugan2.Pos.Column, Retsugan2.IsRightest, this.DocView.Caret, this.DocView);
+
+                    // ハイライトが存在するなら消去します。
+                    if (Highlight.IsExists())
+                    {
+                        Util_Document.ClearHighlight(this);
+                        modifiedRichtext = true;
+                    }
+
+                    reliableForPainting = true;
+                }
+
+                e.IsInputKey = true;
+            }
+            else if (e.KeyCode == Keys.Up)
+            {
+                // 真上に現れるものを探し出し、暫定しておきます。
+                CaretPos retsugan2 = Util_Caret.CaretToPos(DocView.Caret, DocView);
+
+                // 暫定
+                CaretPos parturiunt = null;
+                CaretImpl unaryCaret = null;
+
+                // On row 0 there is no row above, and Up leaves the caret where it is.
+                if (retsugan2.Pos.Row < 1)
+                {
+                }
+                else
+                {
+                    foreach (Span span in DocView.Model.SpanList)
+                    {
+                        Span span_ = span;
+
+                        // Up searches the row before the current one with the same rule as Down.
+                        // The scan stops when it reaches the current row, which relies on the rows
+                        // being in ascending order.
+                        if (span_.Pos.Row == retsugan2.Pos.Row - 1)
+                        {
+                            if (span_ is StringSpanViewImpl)
+                            {
+                                StringSpanViewImpl strSpan = (StringSpanViewImpl)span_;
+
+                                foreach (CharViewImpl charView in strSpan.Model.Text)
+                                {
+                                    CharViewImpl charView_ = charView;
+
+                                    CaretImpl caret = new CaretImpl(charView_.Bounds.Location);
+
+                                    CaretPos caretPos = Util_Caret.CaretToPos(caret, DocView);
+
+                                    if (null != parturiunt && this.DocView.Caret.X < charView_.Bounds.X)
+                                    {
+                                        break;
+                                    }
+
+                                    // 真上
+                                    unaryCaret = caret;
+                                    parturiunt = caretPos;
+                                }
+                            }
+                            else
+                            {
+                                CaretImpl caret = new CaretImpl(span_.Bounds.Location);
+
+                                CaretPos caretPos = Util_Caret.CaretToPos(caret, DocView);
+
+                                if (null != parturiunt && this.DocView.Caret.X < span_.Bounds.X)
+                                {
+                                    break;
+                                }
+
+                                // 真上
+                                unaryCaret = caret;
+                                parturiunt = caretPos;
+                            }
+                        }
+                        // 現在の行に移ったなら、検査を終了します。
+                        else if (retsugan2.Pos.Row == span_.Pos.Row)
+                        {
+                            break;
+                        }
+                    }
+
+                    // 移動を行います。
+                    if (null != parturiunt)
+                    {
+                        this.DocView.Caret.SetLocation(new System.Drawing.Point(unaryCaret.X, unaryCaret.Y));
+
+                        retsugan2 = Util_Caret.CaretToPos(this.DocView.Caret, this.DocView);
+                        Highlight.SetStart(retsugan2.Span, retsugan2.Ch, retsugan2.Pos);
+
+                        Actions_Caret.OnCursorkeyPressed(retsugan2.Pos.Row, retsugan2.Pos.Column, retsugan2.IsRightest, this.DocView.Caret, this.DocView);
+
+                        // ハイライトが存在するなら消去します。
+                        if (Highlight.IsExists())
+                        {
+                            Util_Document.ClearHighlight(this);
+                            modifiedRichtext = true;
+                        }
+
+                        reliableForPainting = true;
+                    }
+                }
+
+                e.IsInputKey = true;
+            }
+
+            // Arrow keys change only the highlight, so only coordinates are refreshed here and the
+            // scrollpane is left alone.
+            if (modifiedRichtext)
+            {
+                this.DocView.RefreshCoordinate();
+            }
+
+            if (reliableForPainting)
+            {
+                // 描画。
+                this.Refresh();
+            }
+        }
+
+        // ========
+        /// <summary>この UserControl のキーが押された。文字入力にはまだ作用しない。</summary>
+        private void UcRichCanvas_KeyDown(object sender, KeyEventArgs e)
+        {
+            // 再描画する必要があるとき、真。
+            bool reliableForPainting = false, modifiedRichtext = false;
+
+            // Backspace with no selection first moves the caret left, then builds a one-position
+            // selection at the caret and removes it. This deletes the item before the old caret.
+            if (e.KeyCode == Keys.Back)
+            {
+                if (this.Highlight.IsExists())
+                {
+                    Console.WriteLine(this.GetType().Name + "#UcRichCanvas_KeyDown:　ハイライトがあるときに[BS]キーを押しました。");
+                    Util_Document.RemoveHighlight(this, DocView);
+
+                    reliableForPainting = true;
+                    modifiedRichtext = true;
+                }
+                else
+                {
+                    Console.WriteLine(this.GetType().Name + "#UcRichCanvas_KeyDown:　ハイライトが無いときに[BS]キーを押しました。");
+                    Util_Caret.LeftKey(ref modifiedRichtext, ref reliableForPainting, this);
+
+                    CaretPos Retsugan = Util_Caret.CaretToPos(this.DocView.Caret, this.DocView);
+                    this.Highlight.SetStart(Retsugan.Span, Retsugan.Ch, Retsugan.Pos);
+                    this.Highlight.SetEnd(Retsugan.Span, Retsugan.Ch, Retsugan.Pos);
+
+                    Util_Document.FlagUpHighlight(this);
+                    Util_Document.RemoveHighlight(this, DocView);
+
+                    reliableForPainting = true;
+                    modifiedRichtext = true;
+                }
+            }
+            else if (e.KeyCode == Keys.Delete)
+            {
+                if (this.Highlight.IsExists())
+                {
+                    Console.WriteLine(this.GetType().Name + "#UcRichCanvas_KeyDown:　ハイライトがあるときにデリートキーを押しました。");
+                    Util_Document.RemoveHighlight(this, DocView);
+
+                    reliableForPainting = true;
+                    modifiedRichtext = true;
+                }
+                else
+                {
+                    // Delete builds the same one-position selection without moving first, so it
+                    // removes the item at the caret.
+                    Console.WriteLine(this.GetType().Name + "#UcRichCanvas_KeyDown:　ハイライトが無いときにデリートキーを押しました。");
+                    CaretPos Retsugan = Util_Caret.CaretToPos(this.DocView.Caret, this.DocView);
+                    this.Highlight.SetStart(Retsugan.Span, Retsugan.Ch, Retsugan.Pos);
+                    this.Highlight.SetEnd(Retsugan.Span, Retsugan.Ch, Retsugan.Pos);
+
+                    Util_Document.FlagUpHighlight(this);
+                    Util_Document.RemoveHighlight(this, DocView);
+
+                    reliableForPainting = true;
+                    modifiedRichtext = true;
+                }
+            }
+            else if (e.KeyCode == Keys.Return)
+            {
+                Console.WriteLine(this.GetType().Name + "#UcRichCanvas_KeyDown:　エンターキーを押しました。");
+
+                Boolean proccessed = false;
+
+                // 現在位置を調べる。
+                CaretPos caret = Util_Caret.CaretToPos(this.DocView.Caret, this.DocView);
+
+                if (caret.Span is StringSpanViewImpl)
+                {
+                    Console.WriteLine(this.GetType().Name + "#UcRichCanvas_KeyDown:　文字列の途中で改行したい。");
+
+                    StringSpanViewImpl strSpan = (StringSpanViewImpl)caret.Span;
+
+                    // 切る
+                    List<Span> splitted = Util_Document.SplitStringSpan(strSpan, caret.Pos.Index - caret.Span.Pos.Index);
+                    Console.WriteLine(this.GetType().Name + "#UcRichCanvas_KeyDown:　splitted.Count=[" + splitted.Count + "]");
+
+                    int pulso;
+
+                    // 切った結果が手に入りました
+                    if (2 == splitted.Count)
+                    {
+                        Console.WriteLine(this.GetType().Name + "#UcRichCanvas_KeyDown:　splitted1=[" + ((StringSpanViewImpl)splitted[0]).ToDebug() + "]");
+                        Console.WriteLine(this.GetType().Name + "#UcRichCanvas_KeyDown:　splitted2=[" + ((StringSpanViewImpl)splitted[1]).ToDebug() + "]");
+
+                        // 切ったものの前に挿入する
+
+                        pulso = DocView.Model.SpanList.IndexOf(strSpan);
+                        DocView.Model.SpanList.RemoveAt(pulso);
+                        DocView.Model.SpanList.Insert(pulso, splitted[0]);
+                        pulso++;
+
+                        // 改行を挿入する
+
+                        StringSpanViewImpl newStrSpan = new StringSpanViewImpl();
+                        newStrSpan.Model.AddNewline();
+                        newStrSpan.Model.SetFont(strSpan.Model.Font);
+                        DocView.Model.SpanList.Insert(pulso, newStrSpan);
+                        pulso++;
+
+                        // 切ったものを挿入する
+
+                        DocView.Model.SpanList.Insert(pulso, splitted[1]);
+                        pulso++;
+                    }
+                    else
+                    {
+                        // If the split did not produce two parts, the newline span is inserted
+                        // before the unchanged span. This moves the whole span to the next line.
+                        pulso = DocView.Model.SpanList.IndexOf(strSpan);
+
+                        StringSpanViewImpl newStrSpan = new StringSpanViewImpl();
+                        newStrSpan.Model.AddNewline();
+                        newStrSpan.Model.SetFont(strSpan.Model.Font);
+                        DocView.Model.SpanList.Insert(pulso, newStrSpan);
+                        pulso++;
+                    }
+
+                    proccessed = true;
+
+
+                }
+                else
+                {
+                    Console.WriteLine(this.GetType().Name + "#UcRichCanvas_KeyDown:　文字列ではなかった。");
+                }
+
+                // The document is laid out again before the scrollpane refresh, so the slider
+                // reflects the new line count.
+                if (proccessed)
+                {
+                    DocView.RefreshCoordinate();
+                    this.RefreshScrollpane();
+
+                    // 再描画する必要がある
+
+                    reliableForPainting = true;
+                }
+            }
+            else if (e.KeyCode == Keys.Space)
+            {
+                Console.WriteLine(this.GetType().Name + "#UcRichCanvas_KeyDown:　スペースキーを押しました。");
+                // The input box opens at the caret's document coordinates. The reliableForPainting
+                // ref lets it request the repaint.
+                Actions_Canvas.OpenTextbox(ref reliableForPainting, new System.Drawing.Point(this.DocView.Caret.X, this.DocView.Caret.Y), this);
+            }
+
+            if (modifiedRichtext)
+            {
+                DocView.RefreshCoordinate();
+            }
+
+            if (reliableForPainting)
+            {
+                // 描画。
+                this.Refresh();
+            }
+        }
+
+        // ========
+        /// <summary>この UserControl からフォーカスが失われた。</summary>
+        private void UcRichCanvas_Leave(object sender, System.EventArgs e)
+        {
+            // The control repaints on leave so that the focus frame drawn in Paint disappears.
+            this.Refresh();
+        }
+
+        // ========
+        /// <summary>この UserControl からマウスが離れました。</summary>
+        private void UcRichCanvas_MouseUp(object sender, MouseEventArgs e)
+        {
+            // The button state is cleared first, so a MouseMove arriving during the work below
+            // does not extend the selection.
+            this.IsMouseDown = false;
+
+            // 再描画する必要があるとき、真。
+            bool reliableForPainting = false, modifiedRichtext = false;
+
+            // Releasing a drag drops the selected content at the caret. Otherwise the selection
+            // end is set at the release point.
+            if (IsDraggingHighlight)
+            {
+                // ハイライトをドロップします
+                Util_Document.DropHighlight(ref modifiedRichtext, ref reliableForPainting, this);
+            }
+            else
+            {
+                Util_Document.RefreshCoordinateHighlight(e.Location, this);
+            }
+
+            if (modifiedRichtext)
+            {
+                DocView.RefreshCoordinate();
+                RefreshScrollpane();
+            }
+            if (reliableForPainting)
+            {
+                this.Refresh();
+            }
+        }
+    }
+}
