@@ -24,7 +24,7 @@ namespace Galdetec.TreeBox
 
             // Icons are looked up in the img-listicon folder beside the executable, so it is set
             // before any node names an icon.
-            this.ucTreeCanvas1.Treebox2.ListiconFolder = Application.StartupPath + "\\img-listicon";
+            this.ucTreeCanvas1.Treebox2.ListiconFolder = System.IO.Path.Combine(Application.StartupPath, "img-listicon");
             // Starts from an empty list so that only the generated test nodes are shown.
             this.ucTreeCanvas1.Treebox2.Nodes.Clear();
             // The upper bound of Next is exclusive, so this gives 0 to 99 nodes. With 0 the loop

@@ -195,6 +195,14 @@ namespace Galdetec.TreeBox
         }
 
         //---------------------------------------------------------------
+        /// <summary>IsNodeDragable の値。</summary>
+        public static class eIsNodeDragable
+        {
+            public const int No = 0;
+            public const int YesButChillOut = 1;
+            public const int Yes = 2;
+        }
+
         //ドラッグ用　交換可能か。
         private int isNodeDragable_;
         public int IsNodeDragable

@@ -92,10 +92,7 @@ namespace Galdetec.TreeBox{
 			get{ return value3_;}
 			set{ value3_=value;}
 		}
-		/// <summary>
-		/// Starts true, unlike the other flags here, which start false.
-		/// </summary>
-		private bool isHiddenUnexpanded=true;
+		private bool isHiddenUnexpanded=false;
 		public bool IsHiddenUnexpanded{
 			get{ return this.isHiddenUnexpanded;}
 			set{ isHiddenUnexpanded=value;}

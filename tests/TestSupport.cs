@@ -1,0 +1,30 @@
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Galdetec.Tests
+{
+    static class TestSupport
+    {
+        /// <summary>The test output folder, where the parts' data files are copied.</summary>
+        public static string OutputFolder
+        {
+            get { return Path.GetDirectoryName(typeof(TestSupport).Assembly.Location); }
+        }
+
+        /// <summary>Shows the form and lets its Load and Shown handlers run.</summary>
+        public static T Show<T>(T form) where T : Form
+        {
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        public static MouseEventArgs Mouse(MouseButtons button, int x, int y, int delta = 0)
+        {
+            return new MouseEventArgs(button, 1, x, y, delta);
+        }
+    }
+}
