@@ -25,6 +25,8 @@ namespace Galdetec.TreeBox
             // Icons are looked up in the img-listicon folder beside the executable, so it is set
             // before any node names an icon.
             this.ucTreeCanvas1.Treebox2.ListiconFolder = System.IO.Path.Combine(Application.StartupPath, "img-listicon");
+            // ドラッグ＆ドロップされたノードを移動する。
+            this.ucTreeCanvas1.Treebox2.Dlgt_DropList.Add(Treebox2_NodeDropped);
             // Starts from an empty list so that only the generated test nodes are shown.
             this.ucTreeCanvas1.Treebox2.Nodes.Clear();
             // The upper bound of Next is exclusive, so this gives 0 to 99 nodes. With 0 the loop
@@ -311,6 +313,31 @@ namespace Galdetec.TreeBox
             //AUTOMETHODLOGGERENDOFMETHOD
             log__Method.EndMethod(log_Reports);
             log_Reports.EndLogging(log__Method);
+        }
+
+        /// <summary>
+        /// ノードがドロップされたとき、dropped を子ごと target の上（isUpperSide）か、target の子の後ろに、target と同じ階層で移す。
+        /// </summary>
+        private void Treebox2_NodeDropped(TreeNode3Impl target, TreeNode3Impl dropped, bool isUpperSide)
+        {
+            SprTreeboxImpl tree = ucTreeCanvas1.Treebox2;
+            List<TreeNode3Impl> block = tree.Nodes.Skip(tree.IndexOf(dropped)).TakeWhile((tn, i) => 0 == i || dropped.Tree < tn.Tree).ToList();
+            int depthShift = target.Tree - dropped.Tree;
+            tree.Remove(dropped, ucTreeCanvas1, false, out TreeNode3Impl nextNode);
+
+            int index = tree.IndexOf(target);
+            if (!isUpperSide)
+            {
+                do { index++; } while (index < tree.Nodes.Count && target.Tree < tree.Nodes[index].Tree);
+            }
+            foreach (TreeNode3Impl tn in block)
+            {
+                tn.SetTree(tn.Tree + depthShift);
+                tree.Nodes.Insert(index++, tn);
+            }
+            tree.SetKeyboardPointedNode(dropped, false);
+            ucTreeCanvas1.RefreshCoordinate();
+            ucTreeCanvas1.Refresh();
         }
 
         /// <summary>

@@ -70,8 +70,7 @@ namespace Galdetec.TreeBox
 			int h_temp = 16;
 			foreach(var item in this.Items)
 			{
-				// Each item takes the menu's current width, which is the width from the previous
-				// RefreshData, not the one computed in this pass.
+				// The width is set to the menu's width once every item is measured, below.
 				item.Bounds = new Rectangle(
 					x,
 					y,
@@ -98,6 +97,10 @@ namespace Galdetec.TreeBox
 					w_max,
 					y+2	//全体の大きさ
 				);
+			foreach(var item in this.Items)
+			{
+				item.Bounds = new Rectangle(item.Bounds.X, item.Bounds.Y, w_max, item.Bounds.Height);
+			}
 		}
 		#endregion　データ計算
 

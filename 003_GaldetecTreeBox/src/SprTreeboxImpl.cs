@@ -1332,12 +1332,10 @@ namespace Galdetec.TreeBox
                 // 次の親の要素群を探す。
                 TreeNode3Impl nextParentTn = null;
                 Int32 parentTnIndex = Nodes.IndexOf(parentTn);
-                // The search is only for equal depth, not for shallower nodes. If the parent is
-                // the last child of a shallower ancestor, the search can run past that ancestor's
-                // subtree to a later node at the parent's depth.
+                // The first node at the parent's depth or shallower ends the parent's subtree.
                 for (Int32 i = parentTnIndex + 1; i < Nodes.Count; i++)
                 {
-                    if (Nodes[i].Tree == parentTn.Tree)
+                    if (Nodes[i].Tree <= parentTn.Tree)
                     {
                         nextParentTn = Nodes[i];
                         break;
@@ -2715,10 +2713,12 @@ namespace Galdetec.TreeBox
                                 tn.DataBounds.Height - 1);
                             #region ノードを挿入しようとしている場合の範囲を取得する。
                             // A drop target is shown only when dragging is fully enabled, the
-                            // hovered row is not highlighted, and a drag source was recorded.
+                            // hovered row is not the dragged (keyboard-pointed) one, and a drag
+                            // source was recorded.
+                            tn.MousePointed2 = ListitemPart2.None;
                             if (KpCursorImpl.eIsNodeDragable.Yes ==
                                 KpCursor.IsNodeDragable &&
-                                !tn.IsHighlight &&
+                                !tn.IsKeyboardPointed &&
                                 0 != MouseDragSrc.X &&
                                 0 != MouseDragSrc.Y)
                             {
@@ -2872,18 +2872,18 @@ namespace Galdetec.TreeBox
             // -120*3/9 = -40, which scrolls the view 40 pixels up.
             Int32 scrollSize = -e.Delta * SystemInformation.MouseWheelScrollLines / 9;
             // The offset is kept within -KpCursor.Bold and the content height minus the view
-            // height plus KpCursor.Bold. The extra margin lets the cursor frame around the first
+            // height plus KpCursor.Bold, but never above -KpCursor.Bold when the content is
+            // shorter than the view. The extra margin lets the cursor frame around the first
             // or last row be seen in full.
+            Int32 maxViewY = Math.Max(-KpCursor.Bold, AppearDataSize.Height -
+                Scrollpane.ViewBounds.Height + KpCursor.Bold);
             if (Scrollpane.ViewBounds.Y + scrollSize < -KpCursor.Bold)
             {
                 Scrollpane.SetViewY(-KpCursor.Bold);
             }
-            else if (AppearDataSize.Height -
-                Scrollpane.ViewBounds.Height + KpCursor.Bold <
-                Scrollpane.ViewBounds.Y + scrollSize)
+            else if (maxViewY < Scrollpane.ViewBounds.Y + scrollSize)
             {
-                Scrollpane.SetViewY(AppearDataSize.Height -
-                    Scrollpane.ViewBounds.Height + KpCursor.Bold);
+                Scrollpane.SetViewY(maxViewY);
             }
             else
             {

@@ -197,6 +197,16 @@ namespace Galdetec.TreeBox
                             e.IsInputKey = true;
                         }
                     }
+                    else if (Keys.N == e.KeyCode)
+                    {
+                        // ノードの追加（弟）
+                        TreeNode3Impl knp = Treebox2.KeyboardPointedNode;
+                        if(null != knp)
+                        {
+                            Treebox2.AddSibling(knp, new List<TreeNode3Impl> { new TreeNode3Impl() }, this);
+                            e.IsInputKey = true;
+                        }
+                    }
                 }
                 else
                 {
