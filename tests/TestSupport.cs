@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Windows.Forms;
 using Xunit;
@@ -20,6 +21,12 @@ namespace Galdetec.Tests
             form.Show();
             Application.DoEvents();
             return form;
+        }
+
+        /// <summary>Raises an event on the control through its protected On... method, as the window system does.</summary>
+        public static void Raise(Control control, string method, EventArgs e)
+        {
+            typeof(Control).GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(control, new object[] { e });
         }
 
         public static MouseEventArgs Mouse(MouseButtons button, int x, int y, int delta = 0)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Galdetec.TreeBox;
@@ -67,10 +66,7 @@ namespace Galdetec.Tests
             return new Point(r.X + r.Width / 2, r.Y + r.Height / 2 - viewY);
         }
 
-        void Raise(string method, EventArgs e)
-        {
-            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(canvas, new object[] { e });
-        }
+        void Raise(string method, EventArgs e) { TestSupport.Raise(canvas, method, e); }
 
         void Move(Point p) { Raise("OnMouseMove", TestSupport.Mouse(MouseButtons.None, p.X, p.Y)); }
         void Down(Point p, MouseButtons b = MouseButtons.Left) { Raise("OnMouseDown", TestSupport.Mouse(b, p.X, p.Y)); }

@@ -76,10 +76,9 @@ public abstract class Actions_Canvas
 									bool		isChangeAreaAssign=false;
 
 									StringSpanViewImpl		span3=null;
-									// The edit is applied to the highlight's start span, not to
-									// ssv; only a string span there is written back.
-									if( ucRichCanvas1.Highlight.StartSpan is StringSpanViewImpl ){
-										span3=(StringSpanViewImpl)ucRichCanvas1.Highlight.StartSpan;
+									// The edit is applied to the span the box was opened on.
+									{
+										span3=ssv;
 
 										// ■［Enter]押した時、、
 										if( span3.ToString()!=textBox2.Text ){

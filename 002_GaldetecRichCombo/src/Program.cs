@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Text;
-using Galdetec.MyDoc;
-using Galdetec.VA;
 using Galdetec.Layout;
 
 namespace Galdetec.RichCombo
@@ -24,9 +22,10 @@ namespace Galdetec.RichCombo
 		/// </summary>
 		public static void RefreshCoordinateHighlight(Point mouseLocation, UcRichCanvas ucRichCanvas)
 		{
-			// Hit-tests the mouse point as if it were a caret. Only Char and Pict hits move the
-			// caret and the highlight end; a miss leaves both unchanged.
-			CaretPos cp = Util_Caret.CaretToPos(new CaretImpl(mouseLocation), ucRichCanvas.DocView);
+			// Hit-tests the mouse point, moved into document coordinates, as if it were a caret.
+			// Only Char and Pict hits move the caret and the highlight end; a miss leaves both
+			// unchanged.
+			CaretPos cp = Util_Caret.CaretToPos(new CaretImpl(new Point(mouseLocation.X + ucRichCanvas.Scrollpane.ViewBounds.X, mouseLocation.Y + ucRichCanvas.Scrollpane.ViewBounds.Y)), ucRichCanvas.DocView);
 
 			switch (cp.Hits)
 			{
@@ -374,6 +373,9 @@ namespace Galdetec.RichCombo
 					Span s1 = r;
 					doc.Model.SpanList.Remove(s1);
 				}
+
+				// The highlighted content is gone, so is the range.
+				ucRichCanvas1.Highlight.Clear();
 			}
 			else
 			{

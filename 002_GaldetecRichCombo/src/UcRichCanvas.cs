@@ -22,13 +22,14 @@ namespace Galdetec.RichCombo
         /// </summary>
         public UcRichCanvas()
         {
-            InitializeComponent();
-
             this.DocView = new DocumentViewImpl();
 
             this.scrollpane_ = new ScrollpaneImpl();
 
             highlight_ = new HighlightImpl();
+
+            // Runs last: the Resize handler it wires reads DocView and the scroll pane.
+            InitializeComponent();
         }
 
         // ========
@@ -196,11 +197,9 @@ namespace Galdetec.RichCombo
                 }
             }
 
-            // caretPosX and caretPosY already subtract the scroll offset, and the DrawLine calls
-            // below subtract ViewBounds again. The caret therefore only lines up with the text
-            // while the view is scrolled to the origin.
-            int caretPosX = this.DocView.Caret.X - this.Scrollpane.ViewBounds.X;
-            int caretPosY = this.DocView.Caret.Y - this.Scrollpane.ViewBounds.Y;
+            // Document coordinates: the DrawLine calls below subtract the scroll offset.
+            int caretPosX = this.DocView.Caret.X;
+            int caretPosY = this.DocView.Caret.Y;
 
             float penWidth = 2;
             // The caret is three stacked vertical lines: a 1px white edge on the left, the 2px
@@ -355,13 +354,12 @@ namespace Galdetec.RichCombo
             // The scrollpane reports through ref flags whether its state changed and whether a
             // repaint is needed. The span loop below may also set the repaint flag.
             this.Scrollpane.OnMouseMove(ref modifiedScrollpaneInfo, ref reliableForPainting, sender, e, this);
+            // The mouse point in document coordinates.
+            Point docLocation = new Point(e.X + this.Scrollpane.ViewBounds.X, e.Y + this.Scrollpane.ViewBounds.Y);
 
             foreach (Span span in this.DocView.Model.SpanList)
             {
-                // Hover is tested against e.Location, which is in client coordinates, while
-                // span.Bounds is in document coordinates. The two agree only while the view is not
-                // scrolled.
-                if (span.Bounds.Contains(e.Location))
+                if (span.Bounds.Contains(docLocation))
                 {
                     span.SetMouseOvered(true);
                     reliableForPainting = true;
@@ -377,7 +375,7 @@ namespace Galdetec.RichCombo
             if (this.IsDraggingHighlight)
             {
                 // The cases not listed in the switch (no hit) leave the caret where it was.
-                CaretImpl caret = new CaretImpl(e.Location);
+                CaretImpl caret = new CaretImpl(docLocation);
 
                 CaretPos caretPos = Util_Caret.CaretToPos(caret, this.DocView);
 
@@ -443,7 +441,7 @@ namespace Galdetec.RichCombo
 
             if (!proccessed)
             {
-                CaretPos aaa = Util_Caret.CaretToPos(new CaretImpl(e.Location), this.DocView);
+                CaretPos aaa = Util_Caret.CaretToPos(new CaretImpl(new Point(e.X + this.Scrollpane.ViewBounds.X, e.Y + this.Scrollpane.ViewBounds.Y)), this.DocView);
 
                 // Pressing on an already highlighted character or picture starts dragging that
                 // selection instead of starting a new one.
