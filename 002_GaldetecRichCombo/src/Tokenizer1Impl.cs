@@ -279,9 +279,10 @@ namespace Galdetec.RichCombo {
 									TokenizerResult.Tokens.Add( new Token1Impl( TokenizerResult.Indent, "" ) );
 								}
 								// A character joins the last token unless that token begins with a
-								// backslash, so "ab" merges into one token while "\par" followed
-								// by "x" splits into two.
-								if ( !this.TokenizerResult.Tokens[this.TokenizerResult.Tokens.Count - 1].Text.StartsWith( @"\" ) ) {
+								// backslash or is a brace, so "ab" merges into one token while
+								// "\par" or "}" followed by "x" splits into two.
+								string last = this.TokenizerResult.Tokens[this.TokenizerResult.Tokens.Count - 1].Text;
+								if ( !last.StartsWith( @"\" ) && "{" != last && "}" != last ) {
 									this.TokenizerResult.Tokens[this.TokenizerResult.Tokens.Count - 1].AppendText( t );
 								} else {
 									this.TokenizerResult.Tokens.Add( new Token1Impl(
