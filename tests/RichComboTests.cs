@@ -79,7 +79,7 @@ namespace Galdetec.Tests
         [Fact]
         public void R2_RtfCodeIsTokenizedParsedAndLaidOutOnTheCanvas()
         {
-            Load(Sample);
+            Load(Sample.Replace("\r\n", "\n"));          // as typed into the box under Mono
             Assert.Equal("abcbolditalusredhlbig\nあい\tx\n", Text.Replace("\r", ""));
             Assert.True(Strings.First(s => s.ToString() == "bold").Model.Font.Bold);
             Assert.True(Strings.First(s => s.ToString() == "ital").Model.Font.Italic);

@@ -34,7 +34,9 @@ namespace Galdetec.RichCombo
         public void RtfToCanvas()
         {
             Tokenizer1Impl tokenizer = new Tokenizer1Impl();
-            tokenizer.Rtf = this.Rtf2Txt.Text;
+            // The tokenizer reads line ends as a Windows text box gives them (CRLF); a text box
+            // under Mono gives a bare LF for each typed line.
+            tokenizer.Rtf = this.Rtf2Txt.Text.Replace("\r\n", "\n").Replace("\n", "\r\n");
             string failureMsg;
             bool succeeded = tokenizer.Tokenize(out failureMsg, true);
             this.TokenizerTxt.Text = tokenizer.TokenizerResult.Log.ToString();
