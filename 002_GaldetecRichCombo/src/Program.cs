@@ -25,7 +25,7 @@ namespace Galdetec.RichCombo
 			// Hit-tests the mouse point, moved into document coordinates, as if it were a caret.
 			// Only Char and Pict hits move the caret and the highlight end; a miss leaves both
 			// unchanged.
-			CaretPos cp = Util_Caret.CaretToPos(new CaretImpl(new Point(mouseLocation.X + ucRichCanvas.Scrollpane.ViewBounds.X, mouseLocation.Y + ucRichCanvas.Scrollpane.ViewBounds.Y)), ucRichCanvas.DocView);
+			CaretPos cp = Util_Caret.CaretToPos(new CaretImpl(ucRichCanvas.ToDocument(mouseLocation)), ucRichCanvas.DocView);
 
 			switch (cp.Hits)
 			{

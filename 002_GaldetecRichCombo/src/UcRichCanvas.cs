@@ -42,6 +42,12 @@ namespace Galdetec.RichCombo
             this.Scrollpane.SetSliderboxBy(this.DocView.AppearDataSize);
         }
 
+        /// <summary>クライアント座標を、ドキュメント座標（スクロール分を足したもの）にします。</summary>
+        public Point ToDocument(Point client)
+        {
+            return new Point(client.X + this.Scrollpane.ViewBounds.X, client.Y + this.Scrollpane.ViewBounds.Y);
+        }
+
         // ========
         /// <summary>この UserControl をリサイズします。</summary>
         private void UcRichCanvas_Resize(object sender, System.EventArgs e)
@@ -354,8 +360,7 @@ namespace Galdetec.RichCombo
             // The scrollpane reports through ref flags whether its state changed and whether a
             // repaint is needed. The span loop below may also set the repaint flag.
             this.Scrollpane.OnMouseMove(ref modifiedScrollpaneInfo, ref reliableForPainting, sender, e, this);
-            // The mouse point in document coordinates.
-            Point docLocation = new Point(e.X + this.Scrollpane.ViewBounds.X, e.Y + this.Scrollpane.ViewBounds.Y);
+            Point docLocation = ToDocument(e.Location);
 
             foreach (Span span in this.DocView.Model.SpanList)
             {
@@ -441,7 +446,7 @@ namespace Galdetec.RichCombo
 
             if (!proccessed)
             {
-                CaretPos aaa = Util_Caret.CaretToPos(new CaretImpl(new Point(e.X + this.Scrollpane.ViewBounds.X, e.Y + this.Scrollpane.ViewBounds.Y)), this.DocView);
+                CaretPos aaa = Util_Caret.CaretToPos(new CaretImpl(ToDocument(e.Location)), this.DocView);
 
                 // Pressing on an already highlighted character or picture starts dragging that
                 // selection instead of starting a new one.
