@@ -193,6 +193,12 @@ namespace Galdetec.Tests
             Click(new Point(collapseAll.Bounds.Right - 2, collapseAll.Bounds.Y + 8));
             Assert.True(Node("B").IsHiddenUnexpanded);
             Assert.True(Node("A").IsHighlight);
+
+            // the third menu: a right click on an item runs it once, not once per menu opened
+            Click(new Point(5, 5), MouseButtons.Right);
+            addChild = canvas.Contextmenu2.Items.OfType<CmItemImpl>().First(i => i.Text == "ノードの追加（子）");
+            Click(new Point(addChild.Bounds.X + 8, addChild.Bounds.Y + 8), MouseButtons.Right);
+            Assert.Equal("A1 B2 2 2 C1", Shape());
         }
 
         [Fact]
@@ -232,10 +238,19 @@ namespace Galdetec.Tests
 
             SetTree(string.Join(" ", Enumerable.Range(0, 150).Select(i => (char)('A' + i % 26) + "1")));
             var bar = Tree.Scrollpane.VScrollbar;
+            Click(Middle(Tree.Nodes[0].TitleBounds, 0));   // a pointed row does not pull the arrows back
             Point down = Middle(bar.DownBtnBounds, 0);
-            Down(down); Up(down);
-            int afterArrow = Tree.Scrollpane.ViewBounds.Y;
-            Assert.True(afterArrow > 0);
+            int afterArrow = 0;
+            for (int i = 0; i < 3; i++)
+            {
+                Down(down); Up(down);
+                Assert.True(Tree.Scrollpane.ViewBounds.Y > afterArrow);
+                afterArrow = Tree.Scrollpane.ViewBounds.Y;
+            }
+            Point up = Middle(bar.UpBtnBounds, 0);
+            Down(up); Up(up);
+            Assert.InRange(Tree.Scrollpane.ViewBounds.Y, 1, afterArrow - 1);
+            afterArrow = Tree.Scrollpane.ViewBounds.Y;
 
             Point track = new Point(down.X, bar.DownBtnBounds.Y - 2);
             Down(track); Up(track);

@@ -285,7 +285,8 @@ namespace Galdetec.TreeBox
                     ucTreeCanvas1.Contextmenu2.RefreshData();
 
                     // Forwards canvas mouse-downs to the open menu and closes it once a click is
-                    // handled.
+                    // handled. Registered once, with the first menu.
+                    if (0 == ucTreeCanvas1.MouseDown2.Count)
                     ucTreeCanvas1.MouseDown2.Add(
                         (object sender2,MouseEventArgs e2, ref bool isHit2, Log_Reports log_Reports2) =>
                         {

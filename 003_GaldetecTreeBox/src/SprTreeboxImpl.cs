@@ -2379,11 +2379,9 @@ namespace Galdetec.TreeBox
             );
             #endregion テスト情報
 
-            Boolean isRefresh1 = false, isRefresh2 = false;
+            Boolean isRefresh1 = false, isRefresh2 = false, isBarClicked = false;
             if (e.Button == MouseButtons.Left)
             {
-                Boolean isBarClicked = false;
-
                 #region 上矢印ボタン。
                 if (Scrollpane.VScrollbar.UpBtnBounds.Contains(e.Location))
                 {
@@ -2611,9 +2609,13 @@ namespace Galdetec.TreeBox
             if (isRefresh1)
             {
                 RefreshCoordinate(uc, log_ReportsT);
-                // After a press, the view scrolls toward the newly pointed row. Layout is not run
-                // again here, so the cached positions match the old offset until the next refresh.
-                RefreshByKeyboardPointed(this.KeyboardPointedNode);
+                // After a press off the scroll bars, the view scrolls toward the newly pointed row
+                // and is laid out again for the new offset.
+                if (!isBarClicked)
+                {
+                    RefreshByKeyboardPointed(this.KeyboardPointedNode);
+                    RefreshCoordinate(uc, log_ReportsT);
+                }
             }
             if (isRefresh2)
             {
