@@ -127,7 +127,7 @@ namespace Galdetec.Tests
             using (window)
             {
                 UcReadonly viewer = window.Controls.OfType<UcReadonly>().Single();
-                Assert.Contains("bold", viewer.Rtf);
+                Assert.Matches(@"\\b ?bold\\b0", viewer.Rtf);      // the formatting comes along, not only the words
                 Assert.Same(form, window.Owner);
             }
         }

@@ -75,11 +75,12 @@ namespace TreeEditor
         {
             UcReadonly viewer = new UcReadonly();
             viewer.Dock = DockStyle.Fill;
-            viewer.Rtf = this.UcMain1.UcRichCombo1.RichTextBox1.Rtf;
             Form window = new Form();
             window.Text = "読取専用";
             window.Controls.Add(viewer);
             window.Show(this);
+            // Under Mono a box given RTF before its window exists keeps the text and drops the formatting.
+            viewer.Rtf = this.UcMain1.UcRichCombo1.RichTextBox1.Rtf;
             return window;
         }
     }
