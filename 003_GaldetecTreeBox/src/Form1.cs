@@ -27,6 +27,29 @@ namespace Galdetec.TreeBox
             this.ucTreeCanvas1.Treebox2.ListiconFolder = System.IO.Path.Combine(Application.StartupPath, "img-listicon");
             // ドラッグ＆ドロップされたノードを移動する。
             this.ucTreeCanvas1.Treebox2.Dlgt_DropList.Add(Treebox2_NodeDropped);
+            // Forwards canvas mouse-downs to the open menu and closes it once a click is
+            // handled. Registered once here; it does nothing while no menu is open.
+            ucTreeCanvas1.MouseDown2.Add(
+                (object sender2,MouseEventArgs e2, ref bool isHit2, Log_Reports log_Reports2) =>
+                {
+                    if(null!=ucTreeCanvas1.Contextmenu2)
+                    {
+                        // The menu is asked only if no earlier handler has already claimed
+                        // the click.
+                        if(!isHit2)
+                        {
+                            ucTreeCanvas1.Contextmenu2.OnMouseDown(sender2, e2, ref isHit2, log_Reports2);
+                        }
+                        // Any hit, on the menu or before it, closes the menu. Null is what
+                        // FitSize and the right-click check read as "no menu open", and
+                        // Refresh erases it from the canvas.
+                        if(isHit2)
+                        {
+                            ucTreeCanvas1.Contextmenu2 = null;
+                            ucTreeCanvas1.Refresh();
+                        }
+                    }
+                });
             // Starts from an empty list so that only the generated test nodes are shown.
             this.ucTreeCanvas1.Treebox2.Nodes.Clear();
             // The upper bound of Next is exclusive, so this gives 0 to 99 nodes. With 0 the loop
@@ -283,31 +306,6 @@ namespace Galdetec.TreeBox
                     // Called after the last item is added, so the menu works from the complete
                     // list.
                     ucTreeCanvas1.Contextmenu2.RefreshData();
-
-                    // Forwards canvas mouse-downs to the open menu and closes it once a click is
-                    // handled. Registered once, with the first menu.
-                    if (0 == ucTreeCanvas1.MouseDown2.Count)
-                    ucTreeCanvas1.MouseDown2.Add(
-                        (object sender2,MouseEventArgs e2, ref bool isHit2, Log_Reports log_Reports2) =>
-                        {
-                            if(null!=ucTreeCanvas1.Contextmenu2)
-                            {
-                                // The menu is asked only if no earlier handler has already claimed
-                                // the click.
-                                if(!isHit2)
-                                {
-                                    ucTreeCanvas1.Contextmenu2.OnMouseDown(sender2, e2, ref isHit2, log_Reports2);
-                                }
-                                // Any hit, on the menu or before it, closes the menu. Null is what
-                                // FitSize and the right-click check read as "no menu open", and
-                                // Refresh erases it from the canvas.
-                                if(isHit2)
-                                {
-                                    ucTreeCanvas1.Contextmenu2 = null;
-                                    ucTreeCanvas1.Refresh();
-                                }
-                            }
-                        });
                 }
             }
 
