@@ -88,6 +88,12 @@ namespace Galdetec.Tests
             Assert.Contains("\\'82\\'a0", combo.TokenizerTxt.Text);
             Assert.Contains("フォントテーブル", combo.SemanticTxt.Text);
             Assert.True(Strings.First(s => s.ToString() == "bold").Bounds.X > Strings.First(s => s.ToString() == "abc").Bounds.X);
+
+            // the family of \f0 lasts past a style switch, and a last row with no \par has a size
+            Load("{\\rtf1\\ansi\\ansicpg932\\deff0{\\fonttbl{\\f0\\fnil\\fcharset0 DejaVu Serif;}}\r\n\\viewkind4\\uc1\\pard\\f0\\fs24 abc\\b bold}\r\n");
+            Assert.All(Strings, s => Assert.Equal("DejaVu Serif", s.Model.Font.Name));
+            Assert.Equal(Strings.Last().Bounds.Right, canvas.DocView.AppearDataSize.Width);
+            Assert.True(canvas.DocView.AppearDataSize.Height >= Strings.Last().Bounds.Bottom);
         }
 
         [Fact]
@@ -164,6 +170,8 @@ namespace Galdetec.Tests
             Key(Keys.Left);
             Key(Keys.Left);
             Assert.Equal(0, CaretIndex());
+            Key(Keys.Back);                           // nothing before the caret: nothing removed
+            Assert.StartsWith("abcbold", Text);
             Key(Keys.Down);
             Assert.Equal(1, Util_Caret.CaretToPos(canvas.DocView.Caret, canvas.DocView).Pos.Row);
             Key(Keys.Up);
@@ -206,13 +214,15 @@ namespace Galdetec.Tests
         public void R8_SliderDragScrollsAndClicksHitTheScrolledText()
         {
             Load("{\\rtf1\\ansi\\ansicpg932\\deff0{\\fonttbl{\\f0\\fnil\\fcharset128 MS UI Gothic;}}\r\n\\viewkind4\\uc1\\pard\\f0\\fs48 "
-                + string.Concat(Enumerable.Range(0, 40).Select(i => "line" + i + "\\par\r\n")) + "}\r\n");
+                + string.Concat(Enumerable.Range(0, 40).Select(i => "line" + i + " " + new string('x', 40) + "\\par\r\n")) + "}\r\n");
+            Click(At(0));
             var bar = canvas.Scrollpane.VScrollbar;
             Point slider = new Point(bar.SliderboxBounds.X + 4, bar.SliderboxBounds.Y + 4);
             Mouse("OnMouseDown", MouseButtons.Left, slider);
             Mouse("OnMouseMove", MouseButtons.Left, new Point(slider.X, slider.Y + 100));
             Mouse("OnMouseUp", MouseButtons.Left, new Point(slider.X, slider.Y + 100));
             Assert.True(canvas.Scrollpane.ViewBounds.Y > 0);
+            Assert.True(Strings.SelectMany(s => s.Model.Text).Count(c => c.IsHighlighted) <= 1);   // the slider drag selects nothing
             int index = Text.IndexOf("line20");
             Click(At(index));
             Assert.Equal(index, CaretIndex());
@@ -233,6 +243,10 @@ namespace Galdetec.Tests
             Assert.Equal(4, Strings.First(s => s.ToString() == "de").Pos.Index);
             canvas.Refresh();
             Point p = new Point(pict.Bounds.X + 16, pict.Bounds.Y + 16);
+            Drag(p, p);
+            Assert.True(pict.IsHighlighted);
+            Drag(p, p);                               // dropped on itself: still one picture
+            pict = canvas.DocView.Model.SpanList.OfType<PictSpanViewImpl>().Single();
             Drag(p, p);
             Assert.True(pict.IsHighlighted);
             Drag(p, At(1));

@@ -48,10 +48,16 @@ public abstract class Actions_Canvas
 							 );
 
 							// 今のスパンの文字列を、テキストボックスにセットする。
+							if( null!=ucRichCanvas1.TextBox ) {
+								// A box still open on another span is closed first, so Enter runs
+								// only the handler of the span the box shows.
+								ucRichCanvas1.Controls.Remove( ucRichCanvas1.TextBox );
+								ucRichCanvas1.TextBox.Dispose();
+								ucRichCanvas1.TextBox = null;
+							}
 							if( null==ucRichCanvas1.TextBox ) {
-								// The box is created once and reused while it lives; Enter removes
-								// it and sets the field to null, so the next click creates a fresh
-								// one.
+								// A fresh box is created for each opening; Enter removes it and
+								// sets the field to null.
 								ucRichCanvas1.TextBox         = new TextBox();
 								ucRichCanvas1.SuspendLayout();
 								ucRichCanvas1.Controls.Add( ucRichCanvas1.TextBox );
@@ -66,8 +72,7 @@ public abstract class Actions_Canvas
 							ucRichCanvas1.TextBox.Font         = ssv.Model.Font     ;
 							ucRichCanvas1.TextBox.ForeColor    = ssv.Model.ForeColor;
 							ucRichCanvas1.TextBox.BackColor    = ssv.Model.BackColor;
-							// The KeyDown handler is added on every hit, so a box that is reused
-							// without Enter collects more than one handler.
+							// Each box gets the one KeyDown handler of the span it was opened on.
 							ucRichCanvas1.TextBox.KeyDown	  += delegate( object sender2 , KeyEventArgs e2 )
 							{
 								TextBox textBox2=(TextBox)sender2;

@@ -107,8 +107,8 @@ namespace Galdetec.RichCombo
 フォント番号。
                     //*/
                     this.productString2 = this._productString.Substring("\\f".Length);
-                    // A fresh FontinfoImpl is stored on every \fN but nothing fills it here; the
-                    // font really used comes from the header font table.
+                    // A fresh FontinfoImpl is stored on every \fN; its Name gets the family taken
+                    // from the header font table, and later text and \par spans start from it.
                     this.Fontinfo = new FontinfoImpl();
                     int number;
                     if (int.TryParse(this.productString2, out number))
@@ -139,6 +139,7 @@ namespace Galdetec.RichCombo
                                 FontStyle style = FontStyle.Regular;
                                 spn.Model.SetFont(
                                     new Font(family.Trim(), size, style));
+                                this.Fontinfo.Name = family.Trim();
                             }
                         }
                     }
@@ -251,7 +252,7 @@ lang: 言語指示。無視して良さそう
                         style |= FontStyle.Underline;
                     if (this.IsStrikeout)
                         style |= FontStyle.Strikeout;
-                    spn.Model.SetFont(new Font(spn.Model.Font.Name, spn.Model.Font.Size, style));
+                    spn.Model.SetFont(new Font(null != this.Fontinfo && "" != this.Fontinfo.Name ? this.Fontinfo.Name : spn.Model.Font.Name, spn.Model.Font.Size, style));
                     spn.FontHalfsize = this.LastFontHalfsize;
                     // Text is cleared before the newline is added so the span holds exactly one
                     // newline.
@@ -360,9 +361,9 @@ lang: 言語指示。無視して良さそう
                         style |= FontStyle.Underline;
                     if (this.IsStrikeout)
                         style |= FontStyle.Strikeout;
-                    // The family and point size come from the span as it already is; only the
-                    // style is replaced.
-                    spn.Model.SetFont(new Font(spn.Model.Font.Name, spn.Model.Font.Size, style));
+                    // The family is the one the last \fN chose (else the span's own), and the
+                    // point size comes from LastFontHalfsize just below.
+                    spn.Model.SetFont(new Font(null != this.Fontinfo && "" != this.Fontinfo.Name ? this.Fontinfo.Name : spn.Model.Font.Name, spn.Model.Font.Size, style));
                     spn.FontHalfsize = this.LastFontHalfsize;
                     spn.Model.ForeColor = this.ForeColor;
                     spn.Model.BackColor = this.BackColor;

@@ -195,9 +195,10 @@ namespace Galdetec.RichCombo
         }
       }
 
-      // Height is y, which grows only when a newline span closes a row, so content after the last
-      // newline does not add to it. Width is the widest closed row, never below 1.
-      AppearDataSize = new Size(positionMaxX, y);
+      // Height is y, which grows when a newline span closes a row, plus the height of a last row
+      // that no newline closes. Width is the widest row, never below 1.
+      if (0 < spanOfAppendingUnsettled.Count) { y += positionY; }
+      AppearDataSize = new Size(Math.Max(positionMaxX, x), y);
       return;
     }
 

@@ -27,6 +27,7 @@ namespace Galdetec.RichCombo
         /// 字句解析
         /// </summary>
         public void Tokenize(
+            ref bool isTokenized,
             TokenizerTargetImpl tgt, Tokenizer1Impl tr, TokenizerResultImpl rslt)
         {
             // ----------
@@ -38,9 +39,6 @@ namespace Galdetec.RichCombo
             // }
             //
             // ----------
-
-            // 字句解析の判定
-            bool isTokenized = false;
 
             // ----------
             // {\fonttbl

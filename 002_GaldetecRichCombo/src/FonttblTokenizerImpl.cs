@@ -81,7 +81,7 @@ namespace Galdetec.RichCombo
             {
                 // While a font entry is open, every character after the literal and brace checks
                 // goes to it.
-                this.FontTokenizer.Tokenize(tgt, tr, rslt);
+                this.FontTokenizer.Tokenize(ref isTokenized, tgt, tr, rslt);
             }
             else if (false == isTokenized && tgt.Rest.StartsWith("\\"))
             {

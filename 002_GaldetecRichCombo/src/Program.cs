@@ -120,7 +120,12 @@ namespace Galdetec.RichCombo
 					// 挿入文字
 					if (0 < splitted.Count)
 					{
-						spans.Add(splitted[0]);
+						// A highlighted picture dropped on itself is already among the dropped
+						// spans, and is not inserted a second time.
+						if (!highlightSpans.Contains(splitted[0]))
+						{
+							spans.Add(splitted[0]);
+						}
 					}
 					else
 					{
@@ -546,7 +551,7 @@ namespace Galdetec.RichCombo
 			// 戻り値の初期化
 			hits = Char2Enum.None;
 			// The scan does not stop at the first match, so every span is visited. A control-word
-			// span overwrites hitSpan whatever the index, while hits keeps its last value.
+			// span at the index is given as hitSpan, with hits left at None.
 			hitSpan = null;
 
 			int i = 0;
@@ -584,7 +589,10 @@ namespace Galdetec.RichCombo
 				{
 					CtrlwardSpanImpl ctrl = (CtrlwardSpanImpl)s;
 				
-					hitSpan = ctrl;
+					if (expectedIndex == i)
+					{
+						hitSpan = ctrl;
+					}
 
 					i++;					
 				}

@@ -151,6 +151,8 @@ namespace Galdetec.RichCombo
                 if (null != this.Metafile)
                 {
                     this.Metafile.Save(memory, ImageFormat.Png);
+                    // Save leaves the stream at its end; the image is read from its start.
+                    memory.Position = 0;
 
                     image1 = System.Drawing.Image.FromStream(memory);
                     // For example, a picwgoal of 1500 twips gives a 100-pixel-wide bitmap. A goal

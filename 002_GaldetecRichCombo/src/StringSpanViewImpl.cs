@@ -208,13 +208,13 @@ namespace Galdetec.RichCombo
                     note2 = 2;
                 }
 
-                // The point size is cut to a whole number, so an odd half-size drops half a point:
-                // 25 becomes 12pt, and reading it back gives 24.
+                // An odd half-size keeps its half point: 21 becomes 10.5pt, and reading it back
+                // gives 21.
                 this.Model.SetFont(
                     new Font
                         (
                         this.Model.Font.FontFamily,
-                        (float)(int)(note2 / 2.0f),
+                        note2 / 2.0f,
                         this.Model.Font.Style
                         )
                     );

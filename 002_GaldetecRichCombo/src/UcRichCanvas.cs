@@ -418,10 +418,6 @@ namespace Galdetec.RichCombo
         /// <summary>この UserControl にマウスが押されます。</summary>
         private void UcRichCanvas_MouseDown(object sender, MouseEventArgs e)
         {
-            // This is set before any hit test, so MouseMove extends the selection even when the
-            // press started on a scrollbar.
-            this.IsMouseDown = true;
-
             // 再描画する必要があるとき、真。
             bool reliableForPainting = false, modifiedRichtext = false;
             Boolean proccessed = false;
@@ -443,6 +439,9 @@ namespace Galdetec.RichCombo
                 proccessed = true;
                 System.Console.WriteLine(this.GetType().Name + "#UcRichCanvas_MouseDown:　水平スクロールバーをマウスダウンしました。");
             }
+
+            // Only a press off the scrollbars lets MouseMove extend the selection.
+            this.IsMouseDown = !proccessed;
 
             if (!proccessed)
             {
@@ -867,15 +866,20 @@ namespace Galdetec.RichCombo
                     Console.WriteLine(this.GetType().Name + "#UcRichCanvas_KeyDown:　ハイライトが無いときに[BS]キーを押しました。");
                     Util_Caret.LeftKey(ref modifiedRichtext, ref reliableForPainting, this);
 
-                    CaretPos Retsugan = Util_Caret.CaretToPos(this.DocView.Caret, this.DocView);
-                    this.Highlight.SetStart(Retsugan.Span, Retsugan.Ch, Retsugan.Pos);
-                    this.Highlight.SetEnd(Retsugan.Span, Retsugan.Ch, Retsugan.Pos);
+                    // LeftKey asks for a repaint only when the caret moved; at the document start
+                    // there is nothing before the caret, and nothing is removed.
+                    if (reliableForPainting)
+                    {
+                        CaretPos Retsugan = Util_Caret.CaretToPos(this.DocView.Caret, this.DocView);
+                        this.Highlight.SetStart(Retsugan.Span, Retsugan.Ch, Retsugan.Pos);
+                        this.Highlight.SetEnd(Retsugan.Span, Retsugan.Ch, Retsugan.Pos);
 
-                    Util_Document.FlagUpHighlight(this);
-                    Util_Document.RemoveHighlight(this, DocView);
+                        Util_Document.FlagUpHighlight(this);
+                        Util_Document.RemoveHighlight(this, DocView);
 
-                    reliableForPainting = true;
-                    modifiedRichtext = true;
+                        reliableForPainting = true;
+                        modifiedRichtext = true;
+                    }
                 }
             }
             else if (e.KeyCode == Keys.Delete)
@@ -1018,7 +1022,8 @@ namespace Galdetec.RichCombo
         private void UcRichCanvas_MouseUp(object sender, MouseEventArgs e)
         {
             // The button state is cleared first, so a MouseMove arriving during the work below
-            // does not extend the selection.
+            // does not extend the selection. A press on a scrollbar sets no selection end.
+            bool isSelecting = this.IsMouseDown;
             this.IsMouseDown = false;
 
             // 再描画する必要があるとき、真。
@@ -1031,7 +1036,7 @@ namespace Galdetec.RichCombo
                 // ハイライトをドロップします
                 Util_Document.DropHighlight(ref modifiedRichtext, ref reliableForPainting, this);
             }
-            else
+            else if (isSelecting)
             {
                 Util_Document.RefreshCoordinateHighlight(e.Location, this);
             }

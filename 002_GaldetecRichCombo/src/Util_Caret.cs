@@ -174,9 +174,8 @@ public class Util_Caret{
 		if(!isExists){
 			//行が存在しないなら、最終行
 			row=lastRow;
-			// The search resumes from i, which is past the end after the first loop, so this loop
-			// finds nothing and the method returns.
-			for(;i<docB.Model.SpanList.Count;i++){
+			// The search starts again from the first span, to find where the last row begins.
+			for(i=0;i<docB.Model.SpanList.Count;i++){
 				Span span=docB.Model.SpanList[i];
 				if(span.Pos.Row==row){
 					isExists=true;
