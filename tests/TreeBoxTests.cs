@@ -172,6 +172,11 @@ namespace Galdetec.Tests
             Assert.Equal("D1 E2 A1 B2 C3 1", Shape());
             Assert.Same(Tree.Nodes[5], Tree.KeyboardPointedNode);
             Assert.False(Tree.Nodes[5].IsHiddenUnexpanded);
+
+            SetTree("A1 B2 C3 D1");
+            Tree.InsertChild(Node("A"), 1, new TreeNode3Impl { Text = "N" });   // after the first child's subtree
+            Assert.Equal("A1 B2 C3 N2 D1", Shape());
+            Assert.False(Tree.Remove(new TreeNode3Impl(), canvas, true, out TreeNode3Impl next));
         }
 
         [Fact]

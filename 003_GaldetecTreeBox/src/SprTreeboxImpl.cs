@@ -374,9 +374,9 @@ namespace Galdetec.TreeBox
             upKp = null;
             if (upTnToKp)
             {
-                // If the removed block was at the end of the list, index now equals Count, so no
-                // node is pointed.
-                if (index < Nodes.Count)
+                // If the removed block was at the end of the list, index now equals Count, and
+                // for a tn not in the list it is -1, so no node is pointed.
+                if (0 <= index && index < Nodes.Count)
                 {
                     upKp = Nodes[index];
                     SetKeyboardPointedNode(upKp, false);
@@ -579,20 +579,25 @@ namespace Galdetec.TreeBox
             if (0 <= index)
             {
                 // Example: base depth 1, followed by depths 2,3,2. insertIndex 0 inserts right
-                // after the base. insertIndex 1 passes the first child, leaving index at that
-                // child, so the node is inserted at the child's position. Deeper nodes do not
-                // decrement the count.
+                // after the base. insertIndex 1 passes the first child and its subtree, so the
+                // node is inserted before the second child. Deeper nodes do not decrement the
+                // count.
                 Int32 depth = insertIndex;
                 index++;
-                for (Int32 i = index; 0 < depth && i < Nodes.Count;  i++)
+                for (Int32 i = index; i < Nodes.Count;  i++)
                 {
                     if (baseTn.Tree + 1 == Nodes[i].Tree)
                     {
+                        if (0 == depth)
+                        {
+                            break;
+                        }
                         depth--;
-                        index = i;
+                        index = i + 1;
                     }
                     else if (baseTn.Tree + 1 < Nodes[i].Tree)
                     {
+                        index = i + 1;
                     }
                     else
                     {
@@ -663,6 +668,9 @@ namespace Galdetec.TreeBox
                 newTn.SetTree(dupTn.Tree);
                 baseTn2 = newTn;
             }
+            // Laid out and painted again, now that the last clone has its own depth too.
+            ucTreeCanvas.RefreshCoordinate();
+            ucTreeCanvas.Refresh();
         }
 
         /// <summary>
