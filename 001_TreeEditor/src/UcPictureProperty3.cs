@@ -278,7 +278,10 @@ namespace TreeEditor
             g.DrawRectangle(pen, rect);
             g.DrawString("2", font, Brushes.Gold, new Point(rect.X + 5, rect.Y + 5));
 
-            g.DrawString("そして", new Font("MS UI Gothic", 32, FontStyle.Bold), Brushes.Gold, new Point(rect.X + 240, rect.Y + 70));
+            using (Font bigFont = new Font("MS UI Gothic", 32, FontStyle.Bold))
+            {
+                g.DrawString("そして", bigFont, Brushes.Gold, new Point(rect.X + 240, rect.Y + 70));
+            }
 
             rect = new Rectangle(10, 300, 200, 200);
             g.DrawRectangle(pen, rect);
@@ -291,6 +294,10 @@ namespace TreeEditor
             rect = new Rectangle(430, 300, 200, 200);
             g.DrawRectangle(pen, rect);
             g.DrawString("5", font, Brushes.Gold, new Point(rect.X + 5, rect.Y + 5));
+
+            // The pen and fonts are made on every paint, so they are released here.
+            pen.Dispose();
+            font.Dispose();
         }
 
         private void relTxt_KeyDown(object sender, KeyEventArgs e)
