@@ -53,16 +53,13 @@ public abstract class Actions_Canvas
 								// only the handler of the span the box shows.
 								ucRichCanvas1.Controls.Remove( ucRichCanvas1.TextBox );
 								ucRichCanvas1.TextBox.Dispose();
-								ucRichCanvas1.TextBox = null;
 							}
-							if( null==ucRichCanvas1.TextBox ) {
-								// A fresh box is created for each opening; Enter removes it and
-								// sets the field to null.
-								ucRichCanvas1.TextBox         = new TextBox();
-								ucRichCanvas1.SuspendLayout();
-								ucRichCanvas1.Controls.Add( ucRichCanvas1.TextBox );
-								ucRichCanvas1.ResumeLayout();
-							}
+							// A fresh box is created for each opening; Enter removes it and sets
+							// the field to null.
+							ucRichCanvas1.TextBox         = new TextBox();
+							ucRichCanvas1.SuspendLayout();
+							ucRichCanvas1.Controls.Add( ucRichCanvas1.TextBox );
+							ucRichCanvas1.ResumeLayout();
 							ucRichCanvas1.TextBox.Text              = ssv.ToString();
 							ucRichCanvas1.TextBox.SelectionStart    = iCharHit;
 							ucRichCanvas1.TextBox.Bounds            = new Rectangle(

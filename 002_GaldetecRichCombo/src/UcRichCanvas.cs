@@ -877,7 +877,6 @@ namespace Galdetec.RichCombo
                         Util_Document.FlagUpHighlight(this);
                         Util_Document.RemoveHighlight(this, DocView);
 
-                        reliableForPainting = true;
                         modifiedRichtext = true;
                     }
                 }
