@@ -41,7 +41,7 @@ namespace Galdetec.Tests
             {
                 DlgPictureProperty3 dlg = Application.OpenForms.OfType<DlgPictureProperty3>().FirstOrDefault();
                 if (null == dlg || 0 == queue.Count || !dlg.Visible) return;
-                try { queue.Dequeue()(dlg.UiPictureProperty3); }
+                try { queue.Dequeue()(dlg.UcPictureProperty3); }
                 catch (Exception ex) { failure = ex; queue.Clear(); CloseWarning(null); dlg.Close(); }
             };
             timer.Start();

@@ -39,7 +39,7 @@ namespace TreeEditor
         {
             using (DlgPictureProperty3 dlg = new DlgPictureProperty3())
             {
-                UcPictureProperty3 uc = dlg.UiPictureProperty3;
+                UcPictureProperty3 uc = dlg.UcPictureProperty3;
                 // SetFile reads ParentForm.Owner through the mode combo, so the owner comes first.
                 dlg.Owner = this;
                 uc.SetFile(pictFile_, this.UcMain1.Contents, pictMode_);

@@ -284,7 +284,7 @@ namespace TreeEditor
             this.fileTxt.Name = "fileTxt";
             this.fileTxt.Size = new System.Drawing.Size(470, 19);
             this.fileTxt.TabIndex = 30;
-            this.fileTxt.KeyDown += new System.Windows.Forms.KeyEventHandler(this.relTxt_KeyDown);
+            this.fileTxt.KeyDown += new System.Windows.Forms.KeyEventHandler(this.fileTxt_KeyDown);
             // 
             // comboBox1
             // 
@@ -342,7 +342,7 @@ namespace TreeEditor
             this.Controls.Add(this.markTxt);
             this.Name = "UcPictureProperty3";
             this.Size = new System.Drawing.Size(780, 519);
-            this.Paint += new System.Windows.Forms.PaintEventHandler(this.UiPictureProperty3_Paint);
+            this.Paint += new System.Windows.Forms.PaintEventHandler(this.UcPictureProperty3_Paint);
             this.ResumeLayout(false);
             this.PerformLayout();
 

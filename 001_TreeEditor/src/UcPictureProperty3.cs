@@ -262,7 +262,7 @@ namespace TreeEditor
         /// row, box 2 the mode and path, box 3 the crop fields, box 4 the border and zoom fields,
         /// and box 5 the OK button. Moving controls in the designer needs matching changes here.
         /// </summary>
-        private void UiPictureProperty3_Paint(object sender, PaintEventArgs e)
+        private void UcPictureProperty3_Paint(object sender, PaintEventArgs e)
         {
             Graphics g = e.Graphics;
 
@@ -298,14 +298,6 @@ namespace TreeEditor
             // The pen and fonts are made on every paint, so they are released here.
             pen.Dispose();
             font.Dispose();
-        }
-
-        private void relTxt_KeyDown(object sender, KeyEventArgs e)
-        {
-            if (e.KeyCode == Keys.Return)
-            {
-                this.Entered();
-            }
         }
 
         private void columnsTxt_KeyDown(object sender, KeyEventArgs e)
@@ -365,25 +357,24 @@ namespace TreeEditor
         {
             Form1 editor = (Form1)this.ParentForm.Owner;
             string abs;
-            bool b = this.GetAbs( editor.UcMain1.Contents, out abs );
-            if (b)
+            if (this.GetAbs( editor.UcMain1.Contents, out abs ))
             {
                 this.ParentForm.DialogResult = System.Windows.Forms.DialogResult.OK;
             }
             else
             {
-                StringBuilder skt = new StringBuilder();
-                skt.AppendLine("入力したファイルパスを確認してください。");
-                skt.AppendLine();
-                skt.AppendLine("入力された、imgフォルダーからの相対パス（優先）を、ファイルパスにした場合、");
-                skt.AppendLine("ファイルを読み込めませんでした。");
-                skt.AppendLine();
-                skt.AppendLine("パス欄\u3000\u3000\u3000\u3000=[" + fileTxt.Text + "]");
-                skt.AppendLine("変換後絶対パス=[" + abs + "]");
+                StringBuilder message = new StringBuilder();
+                message.AppendLine("入力したファイルパスを確認してください。");
+                message.AppendLine();
+                message.AppendLine("入力された、imgフォルダーからの相対パス（優先）を、ファイルパスにした場合、");
+                message.AppendLine("ファイルを読み込めませんでした。");
+                message.AppendLine();
+                message.AppendLine("パス欄\u3000\u3000\u3000\u3000=[" + fileTxt.Text + "]");
+                message.AppendLine("変換後絶対パス=[" + abs + "]");
 
                 MessageBox.Show(
                     this,
-                    skt.ToString(),
+                    message.ToString(),
                     "警告",
                     MessageBoxButtons.OK, 
                     MessageBoxIcon.Hand

@@ -19,7 +19,7 @@ namespace TreeEditor {
 			InitializeComponent();
 		}
 		
-		private void UiReadonly_Load(object sender, EventArgs e) {
+		private void UcReadonly_Load(object sender, EventArgs e) {
 			this.FitSize();
 		}
 		
@@ -31,7 +31,7 @@ namespace TreeEditor {
 			this.richTextBox2.Width = this.ClientSize.Width;
 		}
 		
-		private void UiReadonly_Resize(object sender, EventArgs e) {
+		private void UcReadonly_Resize(object sender, EventArgs e) {
 			this.FitSize();
 		}
 		
@@ -60,15 +60,15 @@ namespace TreeEditor {
 			this.richTextBox2.TabIndex = 0;
 			this.richTextBox2.Text = "";
 			// 
-			// UiReadonly
+			// UcReadonly
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.Controls.Add(this.richTextBox2);
-			this.Name = "UiReadonly";
+			this.Name = "UcReadonly";
 			this.Size = new System.Drawing.Size(470, 487);
-			this.Load += new System.EventHandler(this.UiReadonly_Load);
-			this.Resize += new System.EventHandler(this.UiReadonly_Resize);
+			this.Load += new System.EventHandler(this.UcReadonly_Load);
+			this.Resize += new System.EventHandler(this.UcReadonly_Resize);
 			this.ResumeLayout(false);
 		}
 		#endregion
