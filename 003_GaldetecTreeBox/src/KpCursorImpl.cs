@@ -26,38 +26,38 @@ namespace Galdetec.TreeBox
             // is drawn at all, not even the label.
             if( 0 < this.DataBounds.Width && 0 < this.DataBounds.Height)
             {
-                // Shifts the top edge 4 pixels above DataBounds so the frame clears the item's
-                // text; the side lines start from this raised top too.
-                int	 bb = -4;
+                // Shifts the top edge by the frame thickness (Bold, 4 pixels) above DataBounds so
+                // the frame clears the item's text; the side lines start from this raised top too.
+                int	 topShift = -this.Bold;
                 
                 // The right edge sits 5 pixels inside the right side, so with Width 100 and the
                 // view at X 0 the white right line is at x 95 and the black at x 98.
-                int	 cc = -4-1;
+                int	 rightShift = -this.Bold-1;
                 
                 // All coordinates subtract viewBounds so the frame follows scrolling; DataBounds
                 // is in data space, not in control space.
                 g.DrawLine(
                     System.Drawing.Pens.White
                     ,this.DataBounds.X - viewBounds.X
-                    ,this.DataBounds.Y - viewBounds.Y + bb
+                    ,this.DataBounds.Y - viewBounds.Y + topShift
                     ,this.DataBounds.X - viewBounds.X + this.DataBounds.Width
-                    ,this.DataBounds.Y - viewBounds.Y + bb
+                    ,this.DataBounds.Y - viewBounds.Y + topShift
                     );
                 // The blue line is 2 pixels wide, so it is offset by 1 or 2 from the white line to
                 // sit between the white and the black without overlapping them.
                 g.DrawLine(
                     new System.Drawing.Pen( System.Drawing.Color.Blue, 2 )
                     ,this.DataBounds.X - viewBounds.X + 1
-                    ,this.DataBounds.Y - viewBounds.Y + 2 + bb
+                    ,this.DataBounds.Y - viewBounds.Y + 2 + topShift
                     ,this.DataBounds.X - viewBounds.X + this.DataBounds.Width
-                    ,this.DataBounds.Y - viewBounds.Y + 2 + bb
+                    ,this.DataBounds.Y - viewBounds.Y + 2 + topShift
                     );
                 g.DrawLine(
                     System.Drawing.Pens.Black
                     ,this.DataBounds.X - viewBounds.X + 3
-                    ,this.DataBounds.Y - viewBounds.Y + 3 + bb
+                    ,this.DataBounds.Y - viewBounds.Y + 3 + topShift
                     ,this.DataBounds.X - viewBounds.X + this.DataBounds.Width
-                    ,this.DataBounds.Y - viewBounds.Y + 3 + bb
+                    ,this.DataBounds.Y - viewBounds.Y + 3 + topShift
                     );
 
                 // Left edge: runs from the raised top down to Height + 3, so it meets the black
@@ -65,21 +65,21 @@ namespace Galdetec.TreeBox
                 g.DrawLine(
                     System.Drawing.Pens.White
                     ,this.DataBounds.X - viewBounds.X 
-                    ,this.DataBounds.Y - viewBounds.Y + bb
+                    ,this.DataBounds.Y - viewBounds.Y + topShift
                     ,this.DataBounds.X - viewBounds.X 
                     ,this.DataBounds.Y - viewBounds.Y + this.DataBounds.Height + 3
                     );
                 g.DrawLine(
                     new System.Drawing.Pen( System.Drawing.Color.Blue, 2 )
                     ,this.DataBounds.X - viewBounds.X + 2
-                    ,this.DataBounds.Y - viewBounds.Y + 1 + bb
+                    ,this.DataBounds.Y - viewBounds.Y + 1 + topShift
                     ,this.DataBounds.X - viewBounds.X + 2
                     ,this.DataBounds.Y - viewBounds.Y + this.DataBounds.Height + 1
                     );
                 g.DrawLine(
                     System.Drawing.Pens.Black
                     ,this.DataBounds.X - viewBounds.X + 3
-                    ,this.DataBounds.Y - viewBounds.Y + 3 + bb
+                    ,this.DataBounds.Y - viewBounds.Y + 3 + topShift
                     ,this.DataBounds.X - viewBounds.X + 3
                     ,this.DataBounds.Y - viewBounds.Y + this.DataBounds.Height
                     );
@@ -110,35 +110,35 @@ namespace Galdetec.TreeBox
                     ,this.DataBounds.Y - viewBounds.Y + this.DataBounds.Height + 3
                     );
 
-                // Right edge: uses cc instead of Width alone so the lines stay inside the box; the
-                // white line starts at bb + 4, which is the unshifted top.
+                // Right edge: uses rightShift instead of Width alone so the lines stay inside the
+                // box; the white line starts at topShift + Bold, which is the unshifted top.
                 g.DrawLine(
                     System.Drawing.Pens.White
-                    ,this.DataBounds.X - viewBounds.X + this.DataBounds.Width + cc
-                    ,this.DataBounds.Y - viewBounds.Y + bb + 4
-                    ,this.DataBounds.X - viewBounds.X + this.DataBounds.Width + cc
+                    ,this.DataBounds.X - viewBounds.X + this.DataBounds.Width + rightShift
+                    ,this.DataBounds.Y - viewBounds.Y + topShift + this.Bold
+                    ,this.DataBounds.X - viewBounds.X + this.DataBounds.Width + rightShift
                     ,this.DataBounds.Y - viewBounds.Y + this.DataBounds.Height 
                     );
                 g.DrawLine(
                     new System.Drawing.Pen(System.Drawing.Color.Blue, 2)
-                    ,this.DataBounds.X - viewBounds.X + this.DataBounds.Width + 2  + cc
-                    ,this.DataBounds.Y - viewBounds.Y + 1 + bb
-                    ,this.DataBounds.X - viewBounds.X + this.DataBounds.Width + 2 + cc
+                    ,this.DataBounds.X - viewBounds.X + this.DataBounds.Width + 2  + rightShift
+                    ,this.DataBounds.Y - viewBounds.Y + 1 + topShift
+                    ,this.DataBounds.X - viewBounds.X + this.DataBounds.Width + 2 + rightShift
                     ,this.DataBounds.Y - viewBounds.Y + this.DataBounds.Height + 1
                     );
                 g.DrawLine(
                     System.Drawing.Pens.Black
-                    ,this.DataBounds.X - viewBounds.X + this.DataBounds.Width + 3  + cc
-                    ,this.DataBounds.Y - viewBounds.Y + 3 + bb
-                    ,this.DataBounds.X - viewBounds.X + this.DataBounds.Width + 3 + cc
+                    ,this.DataBounds.X - viewBounds.X + this.DataBounds.Width + 3  + rightShift
+                    ,this.DataBounds.Y - viewBounds.Y + 3 + topShift
+                    ,this.DataBounds.X - viewBounds.X + this.DataBounds.Width + 3 + rightShift
                     ,this.DataBounds.Y - viewBounds.Y + this.DataBounds.Height
                     );
 
 
-                // IsNodeDragable is a code, not a flag: 2 shows that the item can be moved by
+                // IsNodeDragable is a code, not a flag: Yes (2) shows that the item can be moved by
                 // dragging, 3 that items with children cannot be dragged yet; any other value
                 // shows only the frame.
-                if(this.IsNodeDragable == 2)
+                if(this.IsNodeDragable == eIsNodeDragable.Yes)
                 {
                     // The label is drawn at the top-left of DataBounds itself, inside the frame,
                     // and a new Font is built on each paint.
@@ -179,7 +179,7 @@ namespace Galdetec.TreeBox
         //描く線の太さ
         private int bold_;
         /// <summary>
-        /// Bold is set to 4 but is not read by Paint; the line widths there are fixed.
+        /// Bold is set to 4; Paint shifts the frame by it, while the line widths there are fixed.
         /// </summary>
         public int Bold
         {

@@ -334,20 +334,19 @@ namespace Galdetec.TreeBox
         }
 
         /// <summary>
-        /// Runs every 16 ms once started. It acts only while IsNodeDragable is 1 and moves it to 2,
-        /// 3 or 0, after which the tick does nothing until the value is 1 again.
+        /// Runs every 16 ms once started. It acts only while IsNodeDragable is YesButChillOut and
+        /// moves it to Yes, 3 or No, after which the tick does nothing until it is YesButChillOut
+        /// again.
         /// </summary>
         private void timer1_Tick(object sender, EventArgs e)
         {
-            if(1 == Treebox2.KpCursor.IsNodeDragable)
+            if(KpCursorImpl.eIsNodeDragable.YesButChillOut == Treebox2.KpCursor.IsNodeDragable)
             {
-                DateTime t1 = Treebox2.NodePressTime1;
-                DateTime now = DateTime.Now;
                 // The check runs on 16 ms ticks, so a press is judged a hold somewhere between 200
                 // and about 216 ms after NodePressTime1.
                 int term = 200; // 0.2秒以上ノードを押し続けたら、ノードのドラッグを許可する。
 
-                if ((now - t1).TotalMilliseconds > term)
+                if ((DateTime.Now - Treebox2.NodePressTime1).TotalMilliseconds > term)
                 {
                     TreeNode3Impl knp = Treebox2.KeyboardPointedNode;
                     if(null != knp)
@@ -380,17 +379,17 @@ namespace Galdetec.TreeBox
                             }
                             else
                             {
-                                Treebox2.KpCursor.IsNodeDragable = 2; // 節点ドラッグモード☆（＾～＾）
+                                Treebox2.KpCursor.IsNodeDragable = KpCursorImpl.eIsNodeDragable.Yes; // 節点ドラッグモード☆（＾～＾）
                                 System.Console.WriteLine("Ｄ＆Ｄ：　" + term + "ミリ秒以上マウスダウンしています。ドラッグ可能。");
                                 this.Refresh(); // 節点破線を　出すため
                             }
                         }
                         else
                         {
-                            // With the press time at MaxValue, now minus t1 is negative, so the
-                            // 200 ms test cannot pass until a new press time is set.
+                            // With the press time at MaxValue, now minus the press time is negative,
+                            // so the 200 ms test cannot pass until a new press time is set.
                             Treebox2.SetNodePressTime1(DateTime.MaxValue); // 0.2秒、ノードを押し続けているんじゃなかったら 関係ないヒマ時間ってことだぜ☆（＾～＾）
-                            Treebox2.KpCursor.IsNodeDragable = 0; // ノードドラッグやめるぜ☆（＾～＾）
+                            Treebox2.KpCursor.IsNodeDragable = KpCursorImpl.eIsNodeDragable.No; // ノードドラッグやめるぜ☆（＾～＾）
                         }
                     }
                 }
