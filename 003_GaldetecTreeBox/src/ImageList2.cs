@@ -18,14 +18,14 @@ namespace Galdetec.TreeBox
             // The map is rebuilt from scratch, so names always match the current order of the
             // list.
             this.ImageMap.Clear();
-            int a = 0;
-            foreach (Image e in il.Images)
+            int index = 0;
+            foreach (Image image in il.Images)
             {
                 // Icons are keyed by index plus ".png", so the first image is "0.png"; lookups
                 // must include the extension.
-                ImageMap.Add(a + ".png", e);
-                System.Console.WriteLine("ImageList2.cs リストアイコン追加[" + a + ".png]");
-                a++;
+                ImageMap.Add(index + ".png", image);
+                System.Console.WriteLine("ImageList2.cs リストアイコン追加[" + index + ".png]");
+                index++;
             }
         }
 

@@ -582,17 +582,17 @@ namespace Galdetec.TreeBox
                 // after the base. insertIndex 1 passes the first child and its subtree, so the
                 // node is inserted before the second child. Deeper nodes do not decrement the
                 // count.
-                Int32 depth = insertIndex;
+                Int32 remaining = insertIndex;
                 index++;
                 for (Int32 i = index; i < Nodes.Count;  i++)
                 {
                     if (baseTn.Tree + 1 == Nodes[i].Tree)
                     {
-                        if (0 == depth)
+                        if (0 == remaining)
                         {
                             break;
                         }
-                        depth--;
+                        remaining--;
                         index = i + 1;
                     }
                     else if (baseTn.Tree + 1 < Nodes[i].Tree)
@@ -1030,13 +1030,13 @@ namespace Galdetec.TreeBox
             if (0 < tnL.Count)
             {
                 Int32 index = Nodes.IndexOf(tnL[0]);
-                TreeNode3Impl eldestTn = null;
+                TreeNode3Impl elderTn = null;
                 for (Int32 i = index - 1; 0 <= i; i--)
                 {
                     TreeNode3Impl tn = Nodes[i];
                     if (tn.Tree == tnL[0].Tree)
                     {
-                        eldestTn = tn;
+                        elderTn = tn;
                         break;
                     }
                     else if (tn.Tree < tnL[0].Tree)
@@ -1046,10 +1046,10 @@ namespace Galdetec.TreeBox
 
                 }
 
-                if (null != eldestTn)
+                if (null != elderTn)
                 {
                     tnL[0].IsHighlight = false;
-                    eldestTn.IsHighlight = true;
+                    elderTn.IsHighlight = true;
                 }
             }
         }
@@ -1063,13 +1063,13 @@ namespace Galdetec.TreeBox
             if (0 < tnL.Count)
             {
                 Int32 index = Nodes.IndexOf(tnL[0]);
-                TreeNode3Impl crusherTn = null;
+                TreeNode3Impl youngerTn = null;
                 for (Int32 i = index + 1; i < Nodes.Count; i++)
                 {
                     TreeNode3Impl tn = Nodes[i];
                     if (tn.Tree == tnL[0].Tree)
                     {
-                        crusherTn = tn;
+                        youngerTn = tn;
                         break;
                     }
                     else if (tn.Tree < tnL[0].Tree)
@@ -1079,10 +1079,10 @@ namespace Galdetec.TreeBox
 
                 }
 
-                if (null != crusherTn)
+                if (null != youngerTn)
                 {
                     tnL[0].IsHighlight = false;
-                    crusherTn.IsHighlight = true;
+                    youngerTn.IsHighlight = true;
                 }
             }
         }
@@ -1332,9 +1332,8 @@ namespace Galdetec.TreeBox
                     }
                 }
                 // 削除実行
-                foreach (TreeNode3Impl tn in moveTnL)
+                foreach (TreeNode3Impl moveTn in moveTnL)
                 {
-                    TreeNode3Impl moveTn = tn;
                     Nodes.Remove(moveTn);
                 }
                 // 次の親の要素群を探す。
@@ -1366,12 +1365,10 @@ namespace Galdetec.TreeBox
                 // Nodes are inserted in their original order at increasing positions, and each
                 // node's depth drops by one. This keeps the nesting within the block the same.
                 Int32 i2 = insertIndex;
-                foreach (TreeNode3Impl tn in moveTnL)
+                foreach (TreeNode3Impl moveTn in moveTnL)
                 {
-                    TreeNode3Impl moveTn = tn;
-                    Int32 tree = moveTn.Tree;
                     Nodes.Insert(i2, moveTn);
-                    moveTn.SetTree(tree - 1);
+                    moveTn.SetTree(moveTn.Tree - 1);
                     i2++;
                 }
 
@@ -2245,24 +2242,24 @@ namespace Galdetec.TreeBox
             if (InsertbarLoc.X != 0 && InsertbarLoc.Y != 0)
             {
                 // 引く枠線の長さを測る。
-                Int32 length1 = 100;
+                Int32 barLength = 100;
                 if (null != mousePointedTn)
                 {
-                    length1 = mousePointedTn.TitleBounds.Width;
+                    barLength = mousePointedTn.TitleBounds.Width;
                 }
                 // Shifts the "ドロップ" label 4 pixels up relative to the bar. Drawing it in black at
                 // ±1 pixel and then in red on top gives the label an outline.
-                Int32 length2 = -4;
+                Int32 labelShiftY = -4;
                 // 見栄えの関係で、文字は下にずらして
                 g.DrawString("ドロップ", fontExpand, Brushes.Black, new Point(
                             InsertbarLoc.X - Scrollpane.ViewBounds.X - 40 + 1,
-                            InsertbarLoc.Y - Scrollpane.ViewBounds.Y + 2 + length2));
+                            InsertbarLoc.Y - Scrollpane.ViewBounds.Y + 2 + labelShiftY));
                 g.DrawString("ドロップ", fontExpand, Brushes.Black, new Point(
                             InsertbarLoc.X - Scrollpane.ViewBounds.X - 40 - 1,
-                            InsertbarLoc.Y - Scrollpane.ViewBounds.Y - 1 + length2));
+                            InsertbarLoc.Y - Scrollpane.ViewBounds.Y - 1 + labelShiftY));
                 g.DrawString("ドロップ", fontExpand, Brushes.Red, new Point(
                             InsertbarLoc.X - Scrollpane.ViewBounds.X - 40,
-                            InsertbarLoc.Y - Scrollpane.ViewBounds.Y + length2));
+                            InsertbarLoc.Y - Scrollpane.ViewBounds.Y + labelShiftY));
                 // The bar is drawn like the label: two offset black 4-pixel lines under a red one.
                 // Its length is the hovered title's width, or 100 pixels when no row is hovered.
                 g.DrawLine(new Pen(Color.Black, 4),
@@ -2271,7 +2268,7 @@ namespace Galdetec.TreeBox
                         InsertbarLoc.Y - Scrollpane.ViewBounds.Y + 4),
                     new Point(
                         InsertbarLoc.X - Scrollpane.ViewBounds.X + 1 +
-                        length1,
+                        barLength,
                         InsertbarLoc.Y - Scrollpane.ViewBounds.Y + 4)
                 );
                 g.DrawLine(new Pen(Color.Black, 4),
@@ -2280,7 +2277,7 @@ namespace Galdetec.TreeBox
                         InsertbarLoc.Y - Scrollpane.ViewBounds.Y - 1),
                     new Point(
                         InsertbarLoc.X - Scrollpane.ViewBounds.X - 1 +
-                        length1,
+                        barLength,
                         InsertbarLoc.Y - Scrollpane.ViewBounds.Y - 1)
                 );
                 g.DrawLine(new Pen(Color.Red, 4),
@@ -2288,7 +2285,7 @@ namespace Galdetec.TreeBox
                         InsertbarLoc.X - Scrollpane.ViewBounds.X,
                         InsertbarLoc.Y - Scrollpane.ViewBounds.Y),
                     new Point(
-                        InsertbarLoc.X - Scrollpane.ViewBounds.X + length1,
+                        InsertbarLoc.X - Scrollpane.ViewBounds.X + barLength,
                         InsertbarLoc.Y - Scrollpane.ViewBounds.Y)
                 );
             }
