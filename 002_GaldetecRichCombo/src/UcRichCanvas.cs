@@ -213,7 +213,7 @@ namespace Galdetec.RichCombo
             // highlighted (blue) and plain (white) backgrounds. With penWidth 2, (int)(penWidth /
             // 2) is 1, so the lines sit at x-2, x-1 and x+1 around the caret X.
             g.DrawLine(new Pen(System.Drawing.Color.White, 1), caretPosX - (int)(penWidth / 2) - 1 - this.Scrollpane.ViewBounds.X, caretPosY - this.Scrollpane.ViewBounds.Y, caretPosX - (int)(penWidth / 2) - 1 - this.Scrollpane.ViewBounds.X, caretPosY + charHeight - this.Scrollpane.ViewBounds.Y);
-            g.DrawLine(new Pen(System.Drawing.Color.Blue, (float)penWidth), caretPosX - (int)(penWidth / 2) - this.Scrollpane.ViewBounds.X, caretPosY - this.Scrollpane.ViewBounds.Y, caretPosX - (int)(penWidth / 2) - this.Scrollpane.ViewBounds.X, caretPosY + charHeight - this.Scrollpane.ViewBounds.Y);
+            g.DrawLine(new Pen(System.Drawing.Color.Blue, penWidth), caretPosX - (int)(penWidth / 2) - this.Scrollpane.ViewBounds.X, caretPosY - this.Scrollpane.ViewBounds.Y, caretPosX - (int)(penWidth / 2) - this.Scrollpane.ViewBounds.X, caretPosY + charHeight - this.Scrollpane.ViewBounds.Y);
             g.DrawLine(new Pen(System.Drawing.Color.Black, 1), caretPosX + (int)(penWidth / 2) - this.Scrollpane.ViewBounds.X, caretPosY - this.Scrollpane.ViewBounds.Y, caretPosX + (int)(penWidth / 2) - this.Scrollpane.ViewBounds.X, caretPosY + charHeight - this.Scrollpane.ViewBounds.Y);
             // The three horizontal lines repeat the same white, blue and black pattern along the
             // bottom edge of the character. They run for charWidth pixels, forming an underline
@@ -238,51 +238,51 @@ namespace Galdetec.RichCombo
             // --------
             // 開発調整用の数値の表示。
 
-            CaretImpl chevron;
+            CaretImpl upCaret;
 
-            int charHeiht = 1;
-            CharViewImpl charView_;
+            int upHeight = 1;
+            CharViewImpl upChar;
 
             // The debug readout works out the neighbouring caret positions (up, right, down, left)
             // from the current one. Each neighbour is moved by the height or width of the
             // character next to it, and the result goes into the five-row table below.
             CaretPos caretPos2 = Util_Caret.CaretToPos(DocView.Caret, DocView);
-            CaretImpl char_ = DocView.Caret.Clone();
-            // OnDebugPainted moves the clone char_, not DocView.Caret, so probing the row above
+            CaretImpl probe = DocView.Caret.Clone();
+            // OnDebugPainted moves the clone probe, not DocView.Caret, so probing the row above
             // leaves the real caret where it is.
-            Actions_Caret.OnDebugPainted(caretPos2.Pos.Row - 1, 0, caretPos2.IsRightest, char_, DocView);
-            // retsugan.Ch is read without a null check. This assumes that the probed position
+            Actions_Caret.OnDebugPainted(caretPos2.Pos.Row - 1, 0, caretPos2.IsRightest, probe, DocView);
+            // probed.Ch is read without a null check. This assumes that the probed position
             // always resolves to a character.
-            CaretPos retsugan = Util_Caret.CaretToPos(char_, DocView);
-            charView_ = retsugan.Ch;
-            charHeiht = charView_.Bounds.Height;
+            CaretPos probed = Util_Caret.CaretToPos(probe, DocView);
+            upChar = probed.Ch;
+            upHeight = upChar.Bounds.Height;
 
-            chevron = DocView.Caret.Clone();
-            chevron.Y -= charHeiht;
-
-            caretPos2 = Util_Caret.CaretToPos(DocView.Caret, DocView);
-            CaretImpl chevron2 = DocView.Caret.Clone();
-            chevron2.X += caretPos2.Ch.Bounds.Width;
+            upCaret = DocView.Caret.Clone();
+            upCaret.Y -= upHeight;
 
             caretPos2 = Util_Caret.CaretToPos(DocView.Caret, DocView);
-            CaretImpl chevron3 = DocView.Caret.Clone();
-            chevron3.Y += caretPos2.Ch.Bounds.Height;
+            CaretImpl rightCaret = DocView.Caret.Clone();
+            rightCaret.X += caretPos2.Ch.Bounds.Width;
 
-            int charWidth_ = 1;
             caretPos2 = Util_Caret.CaretToPos(DocView.Caret, DocView);
-            char_ = DocView.Caret.Clone();
+            CaretImpl downCaret = DocView.Caret.Clone();
+            downCaret.Y += caretPos2.Ch.Bounds.Height;
+
+            int leftWidth = 1;
+            caretPos2 = Util_Caret.CaretToPos(DocView.Caret, DocView);
+            probe = DocView.Caret.Clone();
             // The clone is moved one column to the left so that the width of the previous
-            // character can be measured. chevron4 is then shifted left by exactly that width.
-            Actions_Caret.OnDebugPainted(caretPos2.Pos.Row, caretPos2.Pos.Column - 1, caretPos2.IsRightest, char_, DocView);
-            retsugan = Util_Caret.CaretToPos(char_, DocView);
-            CharViewImpl charView3 = retsugan.Ch;
-            charWidth_ = charView3.Bounds.Width;
+            // character can be measured. leftCaret is then shifted left by exactly that width.
+            Actions_Caret.OnDebugPainted(caretPos2.Pos.Row, caretPos2.Pos.Column - 1, caretPos2.IsRightest, probe, DocView);
+            probed = Util_Caret.CaretToPos(probe, DocView);
+            CharViewImpl leftChar = probed.Ch;
+            leftWidth = leftChar.Bounds.Width;
 
-            CaretImpl chevron4 = DocView.Caret.Clone();
-            chevron4.X -= charWidth_;
+            CaretImpl leftCaret = DocView.Caret.Clone();
+            leftCaret.X -= leftWidth;
 
-            string[] ret1 = { "現：", "上：", "右：", "下：", "左：" };
-            CaretImpl[] ret2 = { DocView.Caret, chevron, chevron2, chevron3, chevron4 };
+            string[] labels = { "現：", "上：", "右：", "下：", "左：" };
+            CaretImpl[] carets = { DocView.Caret, upCaret, rightCaret, downCaret, leftCaret };
 
 
             // One line height of the default font is measured once. The five debug rows are
@@ -290,15 +290,14 @@ namespace Galdetec.RichCombo
             // first row starts at Height-60.
             int charHeight2 = TextRenderer.MeasureText("鏡", DocumentViewImpl.DEFAULT_FONT).Height;
             caretPosX = 0;
-            caretPosY = this.ClientSize.Height - 5 * charHeight2;
+            caretPosY = this.ClientSize.Height - labels.Length * charHeight2;
 
 
-            // The loop count of 5 must match the lengths of ret1 and ret2, which are paired by
-            // index.
-            for (int i = 0; i < 5; i++)
+            // labels and carets are paired by index.
+            for (int i = 0; i < labels.Length; i++)
             {
-                CaretImpl caret = ret2[i];
-                string stringValue = ret1[i];
+                CaretImpl caret = carets[i];
+                string stringValue = labels[i];
 
                 g.DrawString(stringValue, DocumentViewImpl.DEFAULT_FONT, Brushes.Blue, new System.Drawing.Point(caretPosX, caretPosY));
                 caretPosX += TextRenderer.MeasureText(stringValue, DocumentViewImpl.DEFAULT_FONT).Width;
@@ -355,11 +354,11 @@ namespace Galdetec.RichCombo
         /// <summary>この UserControl にマウスが移動します。</summary>
         private void UcRichCanvas_MouseMove(object sender, MouseEventArgs e)
         {
-            bool modifiedScrollpaneInfo = false, reliableForPainting = false;
+            bool modifiedScrollpaneInfo = false, isRefresh = false;
 
             // The scrollpane reports through ref flags whether its state changed and whether a
             // repaint is needed. The span loop below may also set the repaint flag.
-            this.Scrollpane.OnMouseMove(ref modifiedScrollpaneInfo, ref reliableForPainting, sender, e, this);
+            this.Scrollpane.OnMouseMove(ref modifiedScrollpaneInfo, ref isRefresh, sender, e, this);
             Point docLocation = ToDocument(e.Location);
 
             foreach (Span span in this.DocView.Model.SpanList)
@@ -367,7 +366,7 @@ namespace Galdetec.RichCombo
                 if (span.Bounds.Contains(docLocation))
                 {
                     span.SetMouseOvered(true);
-                    reliableForPainting = true;
+                    isRefresh = true;
                 }
                 else
                 {
@@ -393,12 +392,12 @@ namespace Galdetec.RichCombo
                         this.DocView.Caret.SetLocation(caretPos.Span.Bounds.Location);
                         break;
                 }
-                reliableForPainting = true;
+                isRefresh = true;
             }
             else if (this.IsMouseDown)
             {
                 Util_Document.RefreshCoordinateHighlight(e.Location, this);
-                reliableForPainting = true;
+                isRefresh = true;
             }
 
             if (modifiedScrollpaneInfo)
@@ -407,7 +406,7 @@ namespace Galdetec.RichCombo
                 RefreshScrollpane();
             }
 
-            if (reliableForPainting)
+            if (isRefresh)
             {
                 // 描画。
                 this.Refresh();
@@ -419,45 +418,45 @@ namespace Galdetec.RichCombo
         private void UcRichCanvas_MouseDown(object sender, MouseEventArgs e)
         {
             // 再描画する必要があるとき、真。
-            bool reliableForPainting = false, modifiedRichtext = false;
-            Boolean proccessed = false;
+            bool isRefresh = false, modifiedRichtext = false;
+            Boolean processed = false;
             Boolean clickedOnScrollbar;
 
             // The vertical scrollbar is tested first and the horizontal one second. The second
             // call overwrites clickedOnScrollbar, so each result is checked right after its own
             // call.
-            this.Scrollpane.VScrollbar.OnMouseDown(ref modifiedRichtext, ref reliableForPainting, out clickedOnScrollbar, this.Scrollpane, sender, e, this);
+            this.Scrollpane.VScrollbar.OnMouseDown(ref modifiedRichtext, ref isRefresh, out clickedOnScrollbar, this.Scrollpane, sender, e, this);
             if (clickedOnScrollbar)
             {
-                proccessed = true;
+                processed = true;
                 System.Console.WriteLine(this.GetType().Name + "#UcRichCanvas_MouseDown:　垂直スクロールバーをマウスダウンしました。");
             }
 
-            this.Scrollpane.HScrollbar.OnMouseDown(ref modifiedRichtext, ref reliableForPainting, out clickedOnScrollbar, this.Scrollpane, sender, e, this);
+            this.Scrollpane.HScrollbar.OnMouseDown(ref modifiedRichtext, ref isRefresh, out clickedOnScrollbar, this.Scrollpane, sender, e, this);
             if (clickedOnScrollbar)
             {
-                proccessed = true;
+                processed = true;
                 System.Console.WriteLine(this.GetType().Name + "#UcRichCanvas_MouseDown:　水平スクロールバーをマウスダウンしました。");
             }
 
             // Only a press off the scrollbars lets MouseMove extend the selection.
-            this.IsMouseDown = !proccessed;
+            this.IsMouseDown = !processed;
 
-            if (!proccessed)
+            if (!processed)
             {
-                CaretPos aaa = Util_Caret.CaretToPos(new CaretImpl(ToDocument(e.Location)), this.DocView);
+                CaretPos hit = Util_Caret.CaretToPos(new CaretImpl(ToDocument(e.Location)), this.DocView);
 
                 // Pressing on an already highlighted character or picture starts dragging that
                 // selection instead of starting a new one.
-                if (Char2Enum.None != aaa.Hits)
+                if (Char2Enum.None != hit.Hits)
                 {
-                    proccessed = true;
+                    processed = true;
 
-                    if (aaa.Span is StringSpanViewImpl)
+                    if (hit.Span is StringSpanViewImpl)
                     {
-                        StringSpanViewImpl strSpan = (StringSpanViewImpl)aaa.Span;
+                        StringSpanViewImpl strSpan = (StringSpanViewImpl)hit.Span;
 
-                        if (null != aaa.Ch && aaa.Ch.IsHighlighted)
+                        if (null != hit.Ch && hit.Ch.IsHighlighted)
                         {
                             this.SetDraggingHighlight(true);
                         }
@@ -467,9 +466,9 @@ namespace Galdetec.RichCombo
                         }
 
                     }
-                    else if (aaa.Span is PictSpanViewImpl)
+                    else if (hit.Span is PictSpanViewImpl)
                     {
-                        PictSpanViewImpl pictSpan = (PictSpanViewImpl)aaa.Span;
+                        PictSpanViewImpl pictSpan = (PictSpanViewImpl)hit.Span;
 
                         if (pictSpan.IsHighlighted)
                         {
@@ -492,21 +491,21 @@ namespace Galdetec.RichCombo
                 // Pressing on empty space only takes focus.
                 if (!this.IsDraggingHighlight)
                 {
-                    switch (aaa.Hits)
+                    switch (hit.Hits)
                     {
                         case Char2Enum.Char:
-                            this.DocView.Caret.SetLocation(aaa.Ch.Bounds.Location);
-                            this.Highlight.SetStart(aaa.Span, aaa.Ch, aaa.Pos);
+                            this.DocView.Caret.SetLocation(hit.Ch.Bounds.Location);
+                            this.Highlight.SetStart(hit.Span, hit.Ch, hit.Pos);
                             break;
                         case Char2Enum.Pict:
-                            this.DocView.Caret.SetLocation(aaa.Span.Bounds.Location);
-                            this.Highlight.SetStart(aaa.Span, null, aaa.Pos);
+                            this.DocView.Caret.SetLocation(hit.Span.Bounds.Location);
+                            this.Highlight.SetStart(hit.Span, null, hit.Pos);
                             break;
                         default:
                             if (!this.Focused)
                             {
                                 this.Focus();
-                                reliableForPainting = true;
+                                isRefresh = true;
                             }
                             break;
                     }
@@ -515,11 +514,11 @@ namespace Galdetec.RichCombo
 
             // A press that hit neither a scrollbar nor any span clears the selection and forces a
             // layout refresh.
-            if (!proccessed)
+            if (!processed)
             {
                 Highlight.Clear();
                 modifiedRichtext = true;
-                reliableForPainting = true;
+                isRefresh = true;
             }
 
             // Coordinates are recomputed before the scrollpane refresh, because RefreshScrollpane
@@ -529,7 +528,7 @@ namespace Galdetec.RichCombo
                 this.DocView.RefreshCoordinate();
                 RefreshScrollpane();
             }
-            if (reliableForPainting)
+            if (isRefresh)
             {
                 // 描画。
                 this.Refresh();
@@ -541,37 +540,33 @@ namespace Galdetec.RichCombo
         private void UcRichCanvas_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
         {
             // 再描画する必要があるとき、真。
-            bool reliableForPainting = false, modifiedRichtext = false;
+            bool isRefresh = false, modifiedRichtext = false;
 
             // Arrow keys are handled in PreviewKeyDown and marked IsInputKey. Otherwise Windows
             // Forms treats them as navigation keys, and KeyDown would not see them.
             if (e.KeyCode == Keys.Down)
             {
                 // 真下に現れるものを探し出し、暫定しておきます。
-                CaretPos aaa = Util_Caret.CaretToPos(DocView.Caret, DocView);
+                CaretPos current = Util_Caret.CaretToPos(DocView.Caret, DocView);
 
                 // 暫定
-                CaretPos parturiunt = null;
-                CaretImpl unaryCaret = null;
+                CaretPos target = null;
+                CaretImpl targetCaret = null;
 
                 // The spans are assumed to be ordered by row. The loop stops at the first span two
                 // rows below, and picks the last item on the next row whose X is not to the right
                 // of the caret, falling back to the first item on that row.
                 foreach (Span span in DocView.Model.SpanList)
                 {
-                    Span span_ = span;
-
-                    if (span_.Pos.Row == aaa.Pos.Row + 1)
+                    if (span.Pos.Row == current.Pos.Row + 1)
                     {
-                        if (span_ is StringSpanViewImpl)
+                        if (span is StringSpanViewImpl)
                         {
-                            StringSpanViewImpl strSpan = (StringSpanViewImpl)span_;
+                            StringSpanViewImpl strSpan = (StringSpanViewImpl)span;
 
                             foreach (CharViewImpl charView in strSpan.Model.Text)
                             {
-                                CharViewImpl charView_ = charView;
-
-                                CaretImpl caret = new CaretImpl(charView_.Bounds.Location);
+                                CaretImpl caret = new CaretImpl(charView.Bounds.Location);
 
                                 CaretPos caretPos = Util_Caret.CaretToPos(caret, DocView);
 
@@ -579,51 +574,51 @@ namespace Galdetec.RichCombo
 
                                 // The first candidate is always accepted, so a caret to the left
                                 // of everything still lands on the start of the next row.
-                                if (null != parturiunt && this.DocView.Caret.X < charView_.Bounds.X)
+                                if (null != target && this.DocView.Caret.X < charView.Bounds.X)
                                 {
                                     break;
                                 }
 
                                 // 真下
-                                unaryCaret = caret;
-                                parturiunt = caretPos;
+                                targetCaret = caret;
+                                target = caretPos;
                             }
                         }
                         else
                         {
-                            CaretImpl caret = new CaretImpl(span_.Bounds.Location);
+                            CaretImpl caret = new CaretImpl(span.Bounds.Location);
 
                             CaretPos caretPos = Util_Caret.CaretToPos(caret, DocView);
 
-                            if (null != parturiunt && this.DocView.Caret.X < span_.Bounds.X)
+                            if (null != target && this.DocView.Caret.X < span.Bounds.X)
                             {
                                 break;
                             }
 
                             // 真下
-                            unaryCaret = caret;
-                            parturiunt = caretPos;
+                            targetCaret = caret;
+                            target = caretPos;
                         }
                     }
                     // もういっこ下の行に移ったなら、検査を終了します。
-                    else if (aaa.Pos.Row + 1 < span_.Pos.Row)
+                    else if (current.Pos.Row + 1 < span.Pos.Row)
                     {
                         break;
                     }
                 }
 
                 // 移動を行います。
-                if (null != parturiunt)
+                if (null != target)
                 {
                     // After moving, the highlight anchor is reset to the new position, and any
                     // existing highlight is cleared so that plain arrow movement never extends a
                     // selection.
-                    this.DocView.Caret.SetLocation(new System.Drawing.Point(unaryCaret.X, unaryCaret.Y));
+                    this.DocView.Caret.SetLocation(new System.Drawing.Point(targetCaret.X, targetCaret.Y));
 
-                    aaa = Util_Caret.CaretToPos(this.DocView.Caret, this.DocView);
-                    Highlight.SetStart(aaa.Span, aaa.Ch, aaa.Pos);
+                    current = Util_Caret.CaretToPos(this.DocView.Caret, this.DocView);
+                    Highlight.SetStart(current.Span, current.Ch, current.Pos);
 
-                    Actions_Caret.OnCursorkeyPressed(aaa.Pos.Row, aaa.Pos.Column, aaa.IsRightest, this.DocView.Caret, this.DocView);
+                    Actions_Caret.OnCursorkeyPressed(current.Pos.Row, current.Pos.Column, current.IsRightest, this.DocView.Caret, this.DocView);
 
                     // ハイライトが存在するなら消去します。
                     if (Highlight.IsExists())
@@ -633,7 +628,7 @@ namespace Galdetec.RichCombo
                         modifiedRichtext = true;
                     }
 
-                    reliableForPainting = true;
+                    isRefresh = true;
                 }
 
                 // IsInputKey is set even when there is no row below, so Down is never passed on to
@@ -642,54 +637,51 @@ namespace Galdetec.RichCombo
             }
             else if (e.KeyCode == Keys.Left)
             {
-                Util_Caret.LeftKey(ref modifiedRichtext, ref reliableForPainting, this);
+                Util_Caret.LeftKey(ref modifiedRichtext, ref isRefresh, this);
 
                 e.IsInputKey = true;
             }
             else if (e.KeyCode == Keys.Right)
             {
                 // 現在のカーソル位置の次の位置を調べます。
-                CaretPos Retsugan2 = Util_Caret.CaretToPos(DocView.Caret, DocView);
+                CaretPos current = Util_Caret.CaretToPos(DocView.Caret, DocView);
 
                 // 暫定
-                CaretPos parturiunt = null;
-                CaretImpl unaryCaret = null;
+                CaretPos target = null;
+                CaretImpl targetCaret = null;
 
                 foreach (Span span in DocView.Model.SpanList)
                 {
-                    Span span_ = span;
-                    // Right targets the position at index + 1. Inside a string span, indexIm walks
+                    // Right targets the position at index + 1. Inside a string span, index walks
                     // from the span's start index to find the matching character.
-                    if (span_.ContainsIndex(Retsugan2.Pos.Index + 1))
+                    if (span.ContainsIndex(current.Pos.Index + 1))
                     {
-                        if (span_ is StringSpanViewImpl)
+                        if (span is StringSpanViewImpl)
                         {
-                            StringSpanViewImpl strSpan = (StringSpanViewImpl)span_;
-                            int indexIm = strSpan.Pos.Index;
+                            StringSpanViewImpl strSpan = (StringSpanViewImpl)span;
+                            int index = strSpan.Pos.Index;
 
                             foreach (CharViewImpl charView in strSpan.Model.Text)
                             {
-                                CharViewImpl charView_ = charView;
-
                                 // まだ見ぬ場所を突き止めたら
 
-                                if (Retsugan2.Pos.Index + 1 == indexIm)
+                                if (current.Pos.Index + 1 == index)
                                 {
-                                    CaretImpl caret = new CaretImpl(charView_.Bounds.Location);
+                                    CaretImpl caret = new CaretImpl(charView.Bounds.Location);
 
                                     CaretPos caretPos = Util_Caret.CaretToPos(caret, DocView);
 
                                     // 右！
-                                    unaryCaret = caret;
-                                    parturiunt = caretPos;
+                                    targetCaret = caret;
+                                    target = caretPos;
                                     break;
                                 }
-                                indexIm++;
+                                index++;
                             }
 
                             // Once a character is found, the outer span loop is left too, so a
                             // later span that also contains the index cannot override it.
-                            if (null != parturiunt)
+                            if (null != target)
                             {
                                 break;
                             }
@@ -698,15 +690,15 @@ namespace Galdetec.RichCombo
                         {
                             // まだ見ぬ場所を突き止めたら
 
-                            if (Retsugan2.Pos.Index + 1 == span_.Pos.Index)
+                            if (current.Pos.Index + 1 == span.Pos.Index)
                             {
-                                CaretImpl caret = new CaretImpl(span_.Bounds.Location);
+                                CaretImpl caret = new CaretImpl(span.Bounds.Location);
 
                                 CaretPos caretPos = Util_Caret.CaretToPos(caret, DocView);
 
                                 // 右！
-                                unaryCaret = caret;
-                                parturiunt = caretPos;
+                                targetCaret = caret;
+                                target = caretPos;
                                 break;
                             }
                         }
@@ -714,14 +706,14 @@ namespace Galdetec.RichCombo
                 }
 
                 // 移動を行います。
-                if (null != parturiunt)
+                if (null != target)
                 {
-                    this.DocView.Caret.SetLocation(new System.Drawing.Point(unaryCaret.X, unaryCaret.Y));
+                    this.DocView.Caret.SetLocation(new System.Drawing.Point(targetCaret.X, targetCaret.Y));
 
-                    Retsugan2 = Util_Caret.CaretToPos(this.DocView.Caret, this.DocView);
-                    Highlight.SetStart(Retsugan2.Span, Retsugan2.Ch, Retsugan2.Pos);
+                    current = Util_Caret.CaretToPos(this.DocView.Caret, this.DocView);
+                    Highlight.SetStart(current.Span, current.Ch, current.Pos);
 
-                    Actions_Caret.OnCursorkeyPressed(Retsugan2.Pos.Row, Retsugan2.Pos.Column, Retsugan2.IsRightest, this.DocView.Caret, this.DocView);
+                    Actions_Caret.OnCursorkeyPressed(current.Pos.Row, current.Pos.Column, current.IsRightest, this.DocView.Caret, this.DocView);
 
                     // ハイライトが存在するなら消去します。
                     if (Highlight.IsExists())
@@ -730,7 +722,7 @@ namespace Galdetec.RichCombo
                         modifiedRichtext = true;
                     }
 
-                    reliableForPainting = true;
+                    isRefresh = true;
                 }
 
                 e.IsInputKey = true;
@@ -738,81 +730,77 @@ namespace Galdetec.RichCombo
             else if (e.KeyCode == Keys.Up)
             {
                 // 真上に現れるものを探し出し、暫定しておきます。
-                CaretPos retsugan2 = Util_Caret.CaretToPos(DocView.Caret, DocView);
+                CaretPos current = Util_Caret.CaretToPos(DocView.Caret, DocView);
 
                 // 暫定
-                CaretPos parturiunt = null;
-                CaretImpl unaryCaret = null;
+                CaretPos target = null;
+                CaretImpl targetCaret = null;
 
                 // On row 0 there is no row above, and Up leaves the caret where it is.
-                if (retsugan2.Pos.Row < 1)
+                if (current.Pos.Row < 1)
                 {
                 }
                 else
                 {
                     foreach (Span span in DocView.Model.SpanList)
                     {
-                        Span span_ = span;
-
                         // Up searches the row before the current one with the same rule as Down.
                         // The scan stops when it reaches the current row, which relies on the rows
                         // being in ascending order.
-                        if (span_.Pos.Row == retsugan2.Pos.Row - 1)
+                        if (span.Pos.Row == current.Pos.Row - 1)
                         {
-                            if (span_ is StringSpanViewImpl)
+                            if (span is StringSpanViewImpl)
                             {
-                                StringSpanViewImpl strSpan = (StringSpanViewImpl)span_;
+                                StringSpanViewImpl strSpan = (StringSpanViewImpl)span;
 
                                 foreach (CharViewImpl charView in strSpan.Model.Text)
                                 {
-                                    CharViewImpl charView_ = charView;
-
-                                    CaretImpl caret = new CaretImpl(charView_.Bounds.Location);
+                                    CaretImpl caret = new CaretImpl(charView.Bounds.Location);
 
                                     CaretPos caretPos = Util_Caret.CaretToPos(caret, DocView);
 
-                                    if (null != parturiunt && this.DocView.Caret.X < charView_.Bounds.X)
+                                    if (null != target && this.DocView.Caret.X < charView.Bounds.X)
                                     {
                                         break;
                                     }
 
                                     // 真上
-                                    unaryCaret = caret;
-                                    parturiunt = caretPos;
+                                    targetCaret = caret;
+                                    target = caretPos;
                                 }
                             }
                             else
                             {
-                                CaretImpl caret = new CaretImpl(span_.Bounds.Location);
+                                CaretImpl caret = new CaretImpl(span.Bounds.Location);
 
                                 CaretPos caretPos = Util_Caret.CaretToPos(caret, DocView);
 
-                                if (null != parturiunt && this.DocView.Caret.X < span_.Bounds.X)
+                                if (null != target && this.DocView.Caret.X < span.Bounds.X)
                                 {
                                     break;
                                 }
 
                                 // 真上
-                                unaryCaret = caret;
-                                parturiunt = caretPos;
+                                targetCaret = caret;
+                                target = caretPos;
                             }
                         }
                         // 現在の行に移ったなら、検査を終了します。
-                        else if (retsugan2.Pos.Row == span_.Pos.Row)
+                        else if (current.Pos.Row == span.Pos.Row)
                         {
                             break;
                         }
                     }
 
                     // 移動を行います。
-                    if (null != parturiunt)
+                    if (null != target)
                     {
-                        this.DocView.Caret.SetLocation(new System.Drawing.Point(unaryCaret.X, unaryCaret.Y));
+                        this.DocView.Caret.SetLocation(new System.Drawing.Point(targetCaret.X, targetCaret.Y));
 
-                        retsugan2 = Util_Caret.CaretToPos(this.DocView.Caret, this.DocView);
-                        Highlight.SetStart(retsugan2.Span, retsugan2.Ch, retsugan2.Pos);
+                        current = Util_Caret.CaretToPos(this.DocView.Caret, this.DocView);
+                        Highlight.SetStart(current.Span, current.Ch, current.Pos);
 
-                        Actions_Caret.OnCursorkeyPressed(retsugan2.Pos.Row, retsugan2.Pos.Column, retsugan2.IsRightest, this.DocView.Caret, this.DocView);
+                        Actions_Caret.OnCursorkeyPressed(current.Pos.Row, current.Pos.Column, current.IsRightest, this.DocView.Caret, this.DocView);
 
                         // ハイライトが存在するなら消去します。
                         if (Highlight.IsExists())
@@ -821,7 +809,7 @@ namespace Galdetec.RichCombo
                             modifiedRichtext = true;
                         }
 
-                        reliableForPainting = true;
+                        isRefresh = true;
                     }
                 }
 
@@ -835,7 +823,7 @@ namespace Galdetec.RichCombo
                 this.DocView.RefreshCoordinate();
             }
 
-            if (reliableForPainting)
+            if (isRefresh)
             {
                 // 描画。
                 this.Refresh();
@@ -847,7 +835,7 @@ namespace Galdetec.RichCombo
         private void UcRichCanvas_KeyDown(object sender, KeyEventArgs e)
         {
             // 再描画する必要があるとき、真。
-            bool reliableForPainting = false, modifiedRichtext = false;
+            bool isRefresh = false, modifiedRichtext = false;
 
             // Backspace with no selection first moves the caret left, then builds a one-position
             // selection at the caret and removes it. This deletes the item before the old caret.
@@ -858,21 +846,21 @@ namespace Galdetec.RichCombo
                     Console.WriteLine(this.GetType().Name + "#UcRichCanvas_KeyDown:　ハイライトがあるときに[BS]キーを押しました。");
                     Util_Document.RemoveHighlight(this, DocView);
 
-                    reliableForPainting = true;
+                    isRefresh = true;
                     modifiedRichtext = true;
                 }
                 else
                 {
                     Console.WriteLine(this.GetType().Name + "#UcRichCanvas_KeyDown:　ハイライトが無いときに[BS]キーを押しました。");
-                    Util_Caret.LeftKey(ref modifiedRichtext, ref reliableForPainting, this);
+                    Util_Caret.LeftKey(ref modifiedRichtext, ref isRefresh, this);
 
                     // LeftKey asks for a repaint only when the caret moved; at the document start
                     // there is nothing before the caret, and nothing is removed.
-                    if (reliableForPainting)
+                    if (isRefresh)
                     {
-                        CaretPos Retsugan = Util_Caret.CaretToPos(this.DocView.Caret, this.DocView);
-                        this.Highlight.SetStart(Retsugan.Span, Retsugan.Ch, Retsugan.Pos);
-                        this.Highlight.SetEnd(Retsugan.Span, Retsugan.Ch, Retsugan.Pos);
+                        CaretPos current = Util_Caret.CaretToPos(this.DocView.Caret, this.DocView);
+                        this.Highlight.SetStart(current.Span, current.Ch, current.Pos);
+                        this.Highlight.SetEnd(current.Span, current.Ch, current.Pos);
 
                         Util_Document.FlagUpHighlight(this);
                         Util_Document.RemoveHighlight(this, DocView);
@@ -888,7 +876,7 @@ namespace Galdetec.RichCombo
                     Console.WriteLine(this.GetType().Name + "#UcRichCanvas_KeyDown:　ハイライトがあるときにデリートキーを押しました。");
                     Util_Document.RemoveHighlight(this, DocView);
 
-                    reliableForPainting = true;
+                    isRefresh = true;
                     modifiedRichtext = true;
                 }
                 else
@@ -896,14 +884,14 @@ namespace Galdetec.RichCombo
                     // Delete builds the same one-position selection without moving first, so it
                     // removes the item at the caret.
                     Console.WriteLine(this.GetType().Name + "#UcRichCanvas_KeyDown:　ハイライトが無いときにデリートキーを押しました。");
-                    CaretPos Retsugan = Util_Caret.CaretToPos(this.DocView.Caret, this.DocView);
-                    this.Highlight.SetStart(Retsugan.Span, Retsugan.Ch, Retsugan.Pos);
-                    this.Highlight.SetEnd(Retsugan.Span, Retsugan.Ch, Retsugan.Pos);
+                    CaretPos current = Util_Caret.CaretToPos(this.DocView.Caret, this.DocView);
+                    this.Highlight.SetStart(current.Span, current.Ch, current.Pos);
+                    this.Highlight.SetEnd(current.Span, current.Ch, current.Pos);
 
                     Util_Document.FlagUpHighlight(this);
                     Util_Document.RemoveHighlight(this, DocView);
 
-                    reliableForPainting = true;
+                    isRefresh = true;
                     modifiedRichtext = true;
                 }
             }
@@ -911,7 +899,7 @@ namespace Galdetec.RichCombo
             {
                 Console.WriteLine(this.GetType().Name + "#UcRichCanvas_KeyDown:　エンターキーを押しました。");
 
-                Boolean proccessed = false;
+                Boolean processed = false;
 
                 // 現在位置を調べる。
                 CaretPos caret = Util_Caret.CaretToPos(this.DocView.Caret, this.DocView);
@@ -926,7 +914,7 @@ namespace Galdetec.RichCombo
                     List<Span> splitted = Util_Document.SplitStringSpan(strSpan, caret.Pos.Index - caret.Span.Pos.Index);
                     Console.WriteLine(this.GetType().Name + "#UcRichCanvas_KeyDown:　splitted.Count=[" + splitted.Count + "]");
 
-                    int pulso;
+                    int insertAt;
 
                     // 切った結果が手に入りました
                     if (2 == splitted.Count)
@@ -936,38 +924,38 @@ namespace Galdetec.RichCombo
 
                         // 切ったものの前に挿入する
 
-                        pulso = DocView.Model.SpanList.IndexOf(strSpan);
-                        DocView.Model.SpanList.RemoveAt(pulso);
-                        DocView.Model.SpanList.Insert(pulso, splitted[0]);
-                        pulso++;
+                        insertAt = DocView.Model.SpanList.IndexOf(strSpan);
+                        DocView.Model.SpanList.RemoveAt(insertAt);
+                        DocView.Model.SpanList.Insert(insertAt, splitted[0]);
+                        insertAt++;
 
                         // 改行を挿入する
 
                         StringSpanViewImpl newStrSpan = new StringSpanViewImpl();
                         newStrSpan.Model.AddNewline();
                         newStrSpan.Model.SetFont(strSpan.Model.Font);
-                        DocView.Model.SpanList.Insert(pulso, newStrSpan);
-                        pulso++;
+                        DocView.Model.SpanList.Insert(insertAt, newStrSpan);
+                        insertAt++;
 
                         // 切ったものを挿入する
 
-                        DocView.Model.SpanList.Insert(pulso, splitted[1]);
-                        pulso++;
+                        DocView.Model.SpanList.Insert(insertAt, splitted[1]);
+                        insertAt++;
                     }
                     else
                     {
                         // If the split did not produce two parts, the newline span is inserted
                         // before the unchanged span. This moves the whole span to the next line.
-                        pulso = DocView.Model.SpanList.IndexOf(strSpan);
+                        insertAt = DocView.Model.SpanList.IndexOf(strSpan);
 
                         StringSpanViewImpl newStrSpan = new StringSpanViewImpl();
                         newStrSpan.Model.AddNewline();
                         newStrSpan.Model.SetFont(strSpan.Model.Font);
-                        DocView.Model.SpanList.Insert(pulso, newStrSpan);
-                        pulso++;
+                        DocView.Model.SpanList.Insert(insertAt, newStrSpan);
+                        insertAt++;
                     }
 
-                    proccessed = true;
+                    processed = true;
 
 
                 }
@@ -978,22 +966,22 @@ namespace Galdetec.RichCombo
 
                 // The document is laid out again before the scrollpane refresh, so the slider
                 // reflects the new line count.
-                if (proccessed)
+                if (processed)
                 {
                     DocView.RefreshCoordinate();
                     this.RefreshScrollpane();
 
                     // 再描画する必要がある
 
-                    reliableForPainting = true;
+                    isRefresh = true;
                 }
             }
             else if (e.KeyCode == Keys.Space)
             {
                 Console.WriteLine(this.GetType().Name + "#UcRichCanvas_KeyDown:　スペースキーを押しました。");
-                // The input box opens at the caret's document coordinates. The reliableForPainting
+                // The input box opens at the caret's document coordinates. The isRefresh
                 // ref lets it request the repaint.
-                Actions_Canvas.OpenTextbox(ref reliableForPainting, new System.Drawing.Point(this.DocView.Caret.X, this.DocView.Caret.Y), this);
+                Actions_Canvas.OpenTextbox(ref isRefresh, new System.Drawing.Point(this.DocView.Caret.X, this.DocView.Caret.Y), this);
             }
 
             if (modifiedRichtext)
@@ -1001,7 +989,7 @@ namespace Galdetec.RichCombo
                 DocView.RefreshCoordinate();
             }
 
-            if (reliableForPainting)
+            if (isRefresh)
             {
                 // 描画。
                 this.Refresh();
@@ -1026,14 +1014,14 @@ namespace Galdetec.RichCombo
             this.IsMouseDown = false;
 
             // 再描画する必要があるとき、真。
-            bool reliableForPainting = false, modifiedRichtext = false;
+            bool isRefresh = false, modifiedRichtext = false;
 
             // Releasing a drag drops the selected content at the caret. Otherwise the selection
             // end is set at the release point.
             if (IsDraggingHighlight)
             {
                 // ハイライトをドロップします
-                Util_Document.DropHighlight(ref modifiedRichtext, ref reliableForPainting, this);
+                Util_Document.DropHighlight(ref modifiedRichtext, ref isRefresh, this);
             }
             else if (isSelecting)
             {
@@ -1045,7 +1033,7 @@ namespace Galdetec.RichCombo
                 DocView.RefreshCoordinate();
                 RefreshScrollpane();
             }
-            if (reliableForPainting)
+            if (isRefresh)
             {
                 this.Refresh();
             }
