@@ -74,17 +74,17 @@ namespace Galdetec.RichCombo
                     pr.Log.AppendLine(Util_Tokenizer.Indent(token.Indent) + "　※太字開始");
                     isUnderstand = true;
                 }
-                else if (Util_Parser.TokenPattern(@"^\\cf[0-9]+", token.Text, out this._productString))
+                else if (Util_Parser.TokenPattern(@"^\\cf[0-9]+", token.Text, out this.controlWord_))
                 {
                     /*//
 \cf1: 色。\cf0が「デフォルトの色」で、次にカラーテーブルが出てくる「\cf1」以下は色番号1番。
                     //*/
-                    this.productString2 = this._productString.Substring("\\cf".Length);
+                    this.numberText_ = this.controlWord_.Substring("\\cf".Length);
                     // The regex accepts any digits, but TryParse can fail on a number too big for
                     // int; the color is then left as it was and the word still counts as
                     // understood.
                     int number;
-                    if (int.TryParse(this.productString2, out number))
+                    if (int.TryParse(this.numberText_, out number))
                     {
                         if (0 == number)
                         {
@@ -101,17 +101,17 @@ namespace Galdetec.RichCombo
                     pr.Log.AppendLine(Util_Tokenizer.Indent(token.Indent) + "　※文字色");
                     isUnderstand = true;
                 }
-                else if (Util_Parser.TokenPattern(@"^\\f[0-9]+", token.Text, out this._productString))
+                else if (Util_Parser.TokenPattern(@"^\\f[0-9]+", token.Text, out this.controlWord_))
                 {
                     /*//
 フォント番号。
                     //*/
-                    this.productString2 = this._productString.Substring("\\f".Length);
+                    this.numberText_ = this.controlWord_.Substring("\\f".Length);
                     // A fresh FontinfoImpl is stored on every \fN; its Name gets the family taken
                     // from the header font table, and later text and \par spans start from it.
                     this.Fontinfo = new FontinfoImpl();
                     int number;
-                    if (int.TryParse(this.productString2, out number))
+                    if (int.TryParse(this.numberText_, out number))
                     {
                         // A span is created even when the font number is out of range, so the next
                         // text joins a span that may have no family set.
@@ -147,15 +147,15 @@ namespace Galdetec.RichCombo
                     isUnderstand = true;
 
                 }
-                else if (Util_Parser.TokenPattern(@"^\\fs[0-9]+", token.Text, out this._productString))
+                else if (Util_Parser.TokenPattern(@"^\\fs[0-9]+", token.Text, out this.controlWord_))
                 {
                     /*//
 \fs22: フォントサイズ。\fsの後には「二分の一ポイント」単位のサイズを置きます。
 「\fs22」の場合、22÷2＝11ポイント
                     //*/
-                    this.productString2 = this._productString.Substring("\\fs".Length);
+                    this.numberText_ = this.controlWord_.Substring("\\fs".Length);
                     int number;
-                    if (int.TryParse(this.productString2, out number))
+                    if (int.TryParse(this.numberText_, out number))
                     {
                         if (null == spn) spn = new StringSpanViewImpl();
 
@@ -174,16 +174,16 @@ namespace Galdetec.RichCombo
                     pr.Log.AppendLine(Util_Tokenizer.Indent(token.Indent) + "　※フォントサイズ（ハーフポイント）");
                     isUnderstand = true;
                 }
-                else if (Util_Parser.TokenPattern(@"^\\highlight[0-9]+", token.Text, out this._productString))
+                else if (Util_Parser.TokenPattern(@"^\\highlight[0-9]+", token.Text, out this.controlWord_))
                 {
                     /*//
 \highlight1:トークン背景色
 \highlight0デフォルト
 ※「背景色なし＝デフォルト」に戻すということ
                     //*/
-                    this.productString2 = this._productString.Substring("\\highlight".Length);
+                    this.numberText_ = this.controlWord_.Substring("\\highlight".Length);
                     int number;
-                    if (int.TryParse(this.productString2, out number))
+                    if (int.TryParse(this.numberText_, out number))
                     {
                         if (0 == number)
                         {
@@ -217,7 +217,7 @@ namespace Galdetec.RichCombo
                     isUnderstand = true;
 
                 }
-                else if (Util_Parser.TokenPattern(@"^\\lang[0-9]+", token.Text, out this._productString))
+                else if (Util_Parser.TokenPattern(@"^\\lang[0-9]+", token.Text, out this.controlWord_))
                 {
                     /*//
 lang: 言語指示。無視して良さそう
@@ -434,15 +434,9 @@ lang: 言語指示。無視して良さそう
             set { backColor_ = value; }
         }
 
-        #region for converting a ret structure that is right for a c# ret
+        private string controlWord_;
 
-        private string _productString;
-
-        private string productString2;
-
-        #endregion
-
-        #region 途中で変形 17
+        private string numberText_;
 
         private FontinfoImpl fontinfo_;
 
@@ -451,10 +445,6 @@ lang: 言語指示。無視して良さそう
             get { return fontinfo_; }
             set { fontinfo_ = value; }
         }
-
-        #endregion
-
-        #region 途中で変形 21
 
         /// <summary>
         /// 字句解析中に発見した、ドキュメントの画像の解析器。ドキュメントにある画像の
@@ -467,7 +457,5 @@ lang: 言語指示。無視して良さそう
             get { return pictP_; }
             set { pictP_ = value; }
         }
-
-        #endregion
     }//..DocumentParser
 }//..namespace

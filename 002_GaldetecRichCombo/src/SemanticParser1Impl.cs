@@ -134,8 +134,6 @@ namespace Galdetec.RichCombo
 
         #endregion
 
-        #region 途中で変形
-
         /// <summary>
         /// ヘッダー部分のパーサー
         /// </summary>
@@ -148,10 +146,6 @@ namespace Galdetec.RichCombo
             get { return headerP_; }
             set { headerP_ = value; }
         }
-
-        #endregion
-
-        #region 途中で変形 2
 
         /// <summary>
         /// ドキュメントのパーサー
@@ -166,10 +160,6 @@ namespace Galdetec.RichCombo
             set { documentP_ = value; }
         }
 
-        #endregion
-
-        #region 途中で変形 3
-
         /// <summary>
         /// 字句解析中に発見したスパン
         /// </summary>
@@ -182,8 +172,6 @@ namespace Galdetec.RichCombo
             get { return resultDocView_; }
             set { resultDocView_ = value; }
         }
-
-        #endregion
 
         #region log
 
