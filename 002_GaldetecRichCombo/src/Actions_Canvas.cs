@@ -77,90 +77,85 @@ public abstract class Actions_Canvas
 								{
 									bool		isChangeAreaAssign=false;
 
-									StringSpanViewImpl		span3=null;
+									// ■［Enter]押した時、、
 									// The edit is applied to the span the box was opened on.
-									{
-										span3=ssv;
-
-										// ■［Enter]押した時、、
-										if( span3.ToString()!=textBox2.Text ){
-											// 先頭が改行なら、改行を別のスパンに切り出す。
-											bool			isSplit=false;
-											// Only a leading newline causes a split; the check
-											// runs on the span's old characters, before any new
-											// text is set.
-											if( 0<span3.Model.Text.Count && span3.Model.Text[0].Model.IsNewline ){
-												// 切り分けます
-												isSplit=true;
-											}
-											if( isSplit ){
-												if( 0<span3.Model.Text.Count ){
-													// 先頭の改行を外す
-													span3.Model.Text[0].Model.IsNewline=false;
-												}
-
-												// Read before the insert, so the newline-only span
-												// goes directly after span3, at iStart+1.
-												int		iStart   =ucRichCanvas1.DocView.Model.SpanList.IndexOf( span3 );	// 元のスパンの位置
-
-												// 改行だけの新しいスパンを作る
-												StringSpanViewImpl		spanNew=new StringSpanViewImpl();
-												// Copies bold, italic, underline and strikeout so
-												// the new span draws in the same style.
-												FontStyle				spanNewFontStyle=FontStyle.Regular;
-												if( span3.Model.Font.Bold		 ){ spanNewFontStyle|=FontStyle.Bold;		}
-												if( span3.Model.Font.Italic 	 ){ spanNewFontStyle|=FontStyle.Italic;		}
-												if( span3.Model.Font.Underline   ){ spanNewFontStyle|=FontStyle.Underline;	}
-												if( span3.Model.Font.Strikeout	 ){ spanNewFontStyle|=FontStyle.Strikeout;	}
-												spanNew.Model.SetFont( new Font(
-													span3.Model.Font.Name	,
-													span3.Model.Font.Size,
-													spanNewFontStyle
-												 ) );
-												// The half-size is twice the point size, so a 10.5
-												// pt font gives 21.
-												spanNew.FontHalfsize = (int)(span3.Model.Font.Size*2);
-												spanNew.Model.Text.Clear();
-												spanNew.Model.AddNewline();
-
-												// 元のスパンの後ろに挿入
-												ucRichCanvas1.DocView.Model.SpanList.Insert(
-													iStart+1,
-													spanNew
-												 );
-											}
-
-											// An empty box removes the span instead of leaving a
-											// zero-length span in the list.
-											if( 0==textBox2.Text.Length ){
-												// ■スパンを削除（要求）
-												int				iLocationXNest=0;
-												int				iLocationYNest=0;
-												bool				isCharExists=false;
-												// The first character's position is read before
-												// removal; an empty span has none, so the caret is
-												// left where it is.
-												if( 0<span3.Model.Text.Count ){
-													iLocationXNest = span3.Model.Text[0].Bounds.X;
-													iLocationYNest = span3.Model.Text[0].Bounds.Y;
-													isCharExists=true;
-												}
-												ucRichCanvas1.DocView.Model.SpanList.Remove(
-													span3
-												 );
-												if( isCharExists ){
-													// キャレットを補正
-													Actions_Caret.OnSpanDeleted( iLocationXNest , iLocationYNest ,
-													ucRichCanvas1.DocView.Caret
-													 );
-												}
-											}else{
-												span3.Model.SetText( textBox2.Text );
-											}
-											// Any change to the text needs coordinates, scroll
-											// pane and paint recomputed after the box is closed.
-											isChangeAreaAssign=true;
+									if( ssv.ToString()!=textBox2.Text ){
+										// 先頭が改行なら、改行を別のスパンに切り出す。
+										bool			isSplit=false;
+										// Only a leading newline causes a split; the check
+										// runs on the span's old characters, before any new
+										// text is set.
+										if( 0<ssv.Model.Text.Count && ssv.Model.Text[0].Model.IsNewline ){
+											// 切り分けます
+											isSplit=true;
 										}
+										if( isSplit ){
+											if( 0<ssv.Model.Text.Count ){
+												// 先頭の改行を外す
+												ssv.Model.Text[0].Model.IsNewline=false;
+											}
+
+											// Read before the insert, so the newline-only span
+											// goes directly after ssv, at iStart+1.
+											int		iStart   =ucRichCanvas1.DocView.Model.SpanList.IndexOf( ssv );	// 元のスパンの位置
+
+											// 改行だけの新しいスパンを作る
+											StringSpanViewImpl		spanNew=new StringSpanViewImpl();
+											// Copies bold, italic, underline and strikeout so
+											// the new span draws in the same style.
+											FontStyle				spanNewFontStyle=FontStyle.Regular;
+											if( ssv.Model.Font.Bold		 ){ spanNewFontStyle|=FontStyle.Bold;		}
+											if( ssv.Model.Font.Italic 	 ){ spanNewFontStyle|=FontStyle.Italic;		}
+											if( ssv.Model.Font.Underline   ){ spanNewFontStyle|=FontStyle.Underline;	}
+											if( ssv.Model.Font.Strikeout	 ){ spanNewFontStyle|=FontStyle.Strikeout;	}
+											spanNew.Model.SetFont( new Font(
+												ssv.Model.Font.Name	,
+												ssv.Model.Font.Size,
+												spanNewFontStyle
+											 ) );
+											// The half-size is twice the point size, so a 10.5
+											// pt font gives 21.
+											spanNew.FontHalfsize = (int)(ssv.Model.Font.Size*2);
+											spanNew.Model.Text.Clear();
+											spanNew.Model.AddNewline();
+
+											// 元のスパンの後ろに挿入
+											ucRichCanvas1.DocView.Model.SpanList.Insert(
+												iStart+1,
+												spanNew
+											 );
+										}
+
+										// An empty box removes the span instead of leaving a
+										// zero-length span in the list.
+										if( 0==textBox2.Text.Length ){
+											// ■スパンを削除（要求）
+											int				iLocationXNest=0;
+											int				iLocationYNest=0;
+											bool				isCharExists=false;
+											// The first character's position is read before
+											// removal; an empty span has none, so the caret is
+											// left where it is.
+											if( 0<ssv.Model.Text.Count ){
+												iLocationXNest = ssv.Model.Text[0].Bounds.X;
+												iLocationYNest = ssv.Model.Text[0].Bounds.Y;
+												isCharExists=true;
+											}
+											ucRichCanvas1.DocView.Model.SpanList.Remove(
+												ssv
+											 );
+											if( isCharExists ){
+												// キャレットを補正
+												Actions_Caret.OnSpanDeleted( iLocationXNest , iLocationYNest ,
+												ucRichCanvas1.DocView.Caret
+												 );
+											}
+										}else{
+											ssv.Model.SetText( textBox2.Text );
+										}
+										// Any change to the text needs coordinates, scroll
+										// pane and paint recomputed after the box is closed.
+										isChangeAreaAssign=true;
 									}
 									// ■テキストボックスを削除。
 									ucRichCanvas1.SuspendLayout();
@@ -188,7 +183,7 @@ public abstract class Actions_Canvas
 				}
 			}else{
 				// マウスオーバー色を解除
-				((Span)span).SetMouseOvered(false);
+				span.SetMouseOvered(false);
 			}
 		}
 

@@ -47,10 +47,10 @@ namespace Galdetec.RichCombo
     {
       Console.WriteLine(GetType().Name + "#InsertToSpan:　スパンの挿入　spanList.Count=[" + spanList.Count + "]");
       Span span;
-      Char2Enum loc2;
-      Util_Document.IndexToSpan(expectedIndex, out span, out loc2, this);
+      Char2Enum hits;
+      Util_Document.IndexToSpan(expectedIndex, out span, out hits, this);
       // When the index resolves to no position, nothing is inserted.
-      if (loc2 != Char2Enum.None)
+      if (hits != Char2Enum.None)
       {
         int n = Model.SpanList.IndexOf(span);
         foreach (Span spOfInsert in spanList)
@@ -157,26 +157,24 @@ namespace Galdetec.RichCombo
         }
         else if (span is PictSpanViewImpl) {
           PictSpanViewImpl spanOfPict = (PictSpanViewImpl)span;
-          int wmw;
+          int pictWidth;
           if (null == spanOfPict.ModelRtf.Metafile)
           {// RTF情報=非対応レイアウト
             // A picture without a metafile is given a fixed 16 px width and does not raise the row
             // height.
-            wmw = 16; // 16 pixel....
-            var sp_x = x;
-            spanOfPict.SetBounds(new Point(sp_x, y), wmw, positionY);
+            pictWidth = 16; // 16 pixel....
+            spanOfPict.SetBounds(new Point(x, y), pictWidth, positionY);
           }
           else
           {// RTF情報
             // 15 twips per pixel assumes 96 DPI; integer division truncates, e.g. Picwgoal 1500
             // gives 100 px and 1510 also gives 100.
-            wmw = spanOfPict.ModelRtf.Picwgoal / 15; // ツイップを、単純にピクセルに置き換える。
-            int hmh = spanOfPict.ModelRtf.Pichgoal / 15; // ツイップを、単純にピクセルに置き換える。
-            if (positionY < hmh) { positionY = hmh; }
-            var sp_x = x;
-            spanOfPict.SetBounds(new Point(sp_x, y), wmw, positionY);
+            pictWidth = spanOfPict.ModelRtf.Picwgoal / 15; // ツイップを、単純にピクセルに置き換える。
+            int pictHeight = spanOfPict.ModelRtf.Pichgoal / 15; // ツイップを、単純にピクセルに置き換える。
+            if (positionY < pictHeight) { positionY = pictHeight; }
+            spanOfPict.SetBounds(new Point(x, y), pictWidth, positionY);
           }
-          x += wmw;
+          x += pictWidth;
           spanOfPict.Pos = new Char2Position(c, r, n);
           c++;
           n++;
@@ -187,11 +185,10 @@ namespace Galdetec.RichCombo
         }
         else {
           Console.WriteLine("スパン無視");
-          var wmw = 16; // 16 pixel....
-          var sp_x = x;
+          var width = 16; // 16 pixel....
           // Other spans get a 16 px box at the caret x, but x, c and n are not advanced, so the
           // next span overlaps it.
-          span.SetBounds(new Point(sp_x, y), wmw, positionY);
+          span.SetBounds(new Point(x, y), width, positionY);
         }
       }
 

@@ -171,18 +171,18 @@ public class HighlightImpl
 	public bool ContainsIndex( int index, DocumentViewImpl doc )
 	{
 		// ■文字位置でチェック。
-		bool		c=false;
+		bool		contains=false;
 		if( IsExists() ){
 			// Both ends are inclusive: with start 3 and end 5, indexes 3, 4 and 5 are inside.
 			if( StartPos.Index<=index && index<=EndPos.Index ){
-				c = true;
+				contains = true;
 			}
 		}else{
 			// A missing highlight is logged and treated as not containing the index.
 			Console.WriteLine( GetType().Name+"#ContainsIndex:　ハイライトが存在しません。" );
 		}
 
-		return c;
+		return contains;
 	}
 	#endregion
 }

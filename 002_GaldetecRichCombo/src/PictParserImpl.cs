@@ -24,8 +24,7 @@ public class PictParserImpl{
 				isUnderstand=true;
 			}else if(token.Text.StartsWith("\\picwgoal")){
 				MatchCollection matches=Regex.Matches(token.Text,@"^\\picwgoal([0-9]+)");
-				foreach(var elm in matches){
-					Match m=(Match)elm;
+				foreach(Match m in matches){
 					int width;
 					// A digit run too long for an int fails TryParse and leaves the earlier value
 					// in place.
@@ -42,8 +41,7 @@ public class PictParserImpl{
 				isUnderstand=true;
 			}else if(token.Text.StartsWith("\\pichgoal")){
 				MatchCollection matches=Regex.Matches(token.Text,@"^\\pichgoal([0-9]+)");
-				foreach(var elm in matches){
-					Match m=(Match)elm;
+				foreach(Match m in matches){
 					int height;
 					if(int.TryParse(m.Groups[1].Value,out height)){
 						this.PictSpanBuilder.Pichgoal=height;
@@ -56,8 +54,7 @@ public class PictParserImpl{
 				isUnderstand=true;
 			}else if(token.Text.StartsWith("\\picw")){
 				MatchCollection matches=Regex.Matches(token.Text,@"^\\picw([0-9]+)");
-				foreach(var elm in matches){
-					Match m=(Match)elm;
+				foreach(Match m in matches){
 					int width;
 					if(int.TryParse(m.Groups[1].Value,out width)){
 						this.PictSpanBuilder.Picw=width;
@@ -70,8 +67,7 @@ public class PictParserImpl{
 				isUnderstand=true;
 			}else if(token.Text.StartsWith("\\pich")){
 				MatchCollection matches=Regex.Matches(token.Text,@"^\\pich([0-9]+)");
-				foreach(var elm in matches){
-					Match m=(Match)elm;
+				foreach(Match m in matches){
 					int height;
 					if(int.TryParse(m.Groups[1].Value,out height)){
 						this.PictSpanBuilder.Pich=height;
@@ -92,7 +88,7 @@ public class PictParserImpl{
 			// The closing brace ends the picture: the builder's span is added to the result and
 			// the group's parser is dropped, so nothing later can append to it.
 			if(null!=pr.DocumentP.PictP.PictSpanBuilder){
-				pr.ResultDocView.Model.SpanList.Add((Span)pr.DocumentP.PictP.PictSpanBuilder.ToPictSpan());
+				pr.ResultDocView.Model.SpanList.Add(pr.DocumentP.PictP.PictSpanBuilder.ToPictSpan());
 			}
 			pr.DocumentP.PictP=null;
 			if(pr.IsLoggingEnable){

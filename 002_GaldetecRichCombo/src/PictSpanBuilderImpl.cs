@@ -30,10 +30,10 @@ namespace Galdetec.RichCombo
 
 
             //メモリストリームから参照する
-            System.Drawing.Imaging.Metafile imageTBox = null;
+            System.Drawing.Imaging.Metafile metafile = null;
             try
             {
-                imageTBox = new System.Drawing.Imaging.Metafile(stream);
+                metafile = new System.Drawing.Imaging.Metafile(stream);
             }
             catch (Exception e)
             {
@@ -43,7 +43,7 @@ namespace Galdetec.RichCombo
 
             PictSpanViewImpl pictSpan = new PictSpanViewImpl(
                 this.IsMouseOvered, this.PaintsBounds,
-                new Char2Position(0, 0, 0), imageTBox, this.Pich, this.Pichgoal, this.Picw, this.Picwgoal);
+                new Char2Position(0, 0, 0), metafile, this.Pich, this.Pichgoal, this.Picw, this.Picwgoal);
 
 
             return pictSpan;

@@ -43,9 +43,7 @@ public class PictSpanViewImpl : Span
 	{
 		// Shallow copy: the clone shares the RTF model and the Char2Position object with the
 		// original.
-		PictSpanViewImpl				c=(PictSpanViewImpl)this.MemberwiseClone();
-
-		return c;
+		return (PictSpanViewImpl)this.MemberwiseClone();
 	}
 	#endregion
 

@@ -53,10 +53,8 @@ namespace Galdetec.RichCombo
                         // Numbering starts at 1 and counts only string spans, so pictures and
                         // control words leave no gap in the numbering.
                         int span_number = 1;
-                        foreach (Span spn in ucRc.UcRichCanvas1.DocView.Model.SpanList)
+                        foreach (Span span in ucRc.UcRichCanvas1.DocView.Model.SpanList)
                         {
-                            Span span = spn;
-
                             if (span is StringSpanViewImpl)
                             {
                                 StringSpanViewImpl strSpn = (StringSpanViewImpl)span;
@@ -84,10 +82,8 @@ namespace Galdetec.RichCombo
                     color_number++;
 
                     {
-                        foreach (Span spn in ucRc.UcRichCanvas1.DocView.Model.SpanList)
+                        foreach (Span span in ucRc.UcRichCanvas1.DocView.Model.SpanList)
                         {
-                            Span span = spn;
-
                             if (span is StringSpanViewImpl)
                             {
                                 StringSpanViewImpl strSpn = (StringSpanViewImpl)span;
@@ -128,10 +124,8 @@ namespace Galdetec.RichCombo
                     // ----------
 
                     {
-                        foreach (Span spn in ucRc.UcRichCanvas1.DocView.Model.SpanList)
+                        foreach (Span span in ucRc.UcRichCanvas1.DocView.Model.SpanList)
                         {
-                            Span span = spn;
-
                             // A null entry in the span list is logged rather than stopping the
                             // log.
                             if (null == span)

@@ -126,16 +126,16 @@ public class RtfExporterImpl{
 						!(str.Model.ForeColor.R==0 && str.Model.ForeColor.G==0 && str.Model.ForeColor.B==0)
 					){
 						int index=0;
-						int fonts=-1;
+						int colorNum=-1;
 						foreach(Color colr in colorList){
 							if(str.Model.ForeColor==colr){
-								fonts=index;
+								colorNum=index;
 								break;
 							}
 							index++;
 						}
-						if(0<=fonts){
-							sb.Append(@"\cf"+fonts);
+						if(0<=colorNum){
+							sb.Append(@"\cf"+colorNum);
 						}else{
 							sb.Append("(字赤"+str.Model.ForeColor.R+"、緑"+str.Model.ForeColor.G+"、青"+str.Model.ForeColor.B+")");
 						}
@@ -149,16 +149,16 @@ public class RtfExporterImpl{
 						!(str.Model.BackColor.R==255 && str.Model.BackColor.G==255 && str.Model.BackColor.B==255)
 					){
 						int index=0;
-						int fonts=-1;
+						int colorNum=-1;
 						foreach(Color colr in colorList){
 							if(str.Model.BackColor==colr){
-								fonts=index;
+								colorNum=index;
 								break;
 							}
 							index++;
 						}
-						if(0<=fonts){
-							sb.Append(@"\highlight"+fonts);
+						if(0<=colorNum){
+							sb.Append(@"\highlight"+colorNum);
 						}else{
 							sb.Append("(背赤"+str.Model.BackColor.R+"、緑"+str.Model.BackColor.G+"、青"+str.Model.BackColor.B+")");
 						}

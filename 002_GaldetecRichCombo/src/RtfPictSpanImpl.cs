@@ -185,11 +185,9 @@ namespace Galdetec.RichCombo
 
                 // This removes the fixed trailer after the picture. If the RTF is shorter than the
                 // header plus trailer, Substring throws.
-                string s = richTextBox1.Rtf.Substring(trimmedHeaderElements, richTextBox1.Rtf.Length - trimmedHeaderElements - (
+                this.rtf_ = richTextBox1.Rtf.Substring(trimmedHeaderElements, richTextBox1.Rtf.Length - trimmedHeaderElements - (
                     ("\n".Length + "\\par".Length + "\n".Length + "}".Length + "\n".Length + "\n".Length)
                     ));
-
-                this.rtf_ = s;
             }
 
 

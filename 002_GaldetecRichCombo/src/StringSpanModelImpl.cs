@@ -45,7 +45,7 @@ namespace Galdetec.RichCombo
             this.ForeColor = Color.Black;
             this.BackColor = Color.White;
             this.text_ = new List<CharViewImpl>();
-            this.SetFont(new Font("MS UI Gothic", (float)12, System.Drawing.FontStyle.Regular));
+            this.SetFont(new Font("MS UI Gothic", 12, System.Drawing.FontStyle.Regular));
         }
 
 
@@ -157,7 +157,7 @@ namespace Galdetec.RichCombo
         {
             get
             {
-                return this.Text.Count; ;
+                return this.Text.Count;
             }
         }
 

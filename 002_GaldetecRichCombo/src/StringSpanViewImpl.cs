@@ -200,12 +200,12 @@ namespace Galdetec.RichCombo
             }
             set
             {
-                int note2 = value;
+                int halfsize = value;
 
                 // The minimum is 2 half-points, so the font is never smaller than 1pt.
-                if (note2 < 2)
+                if (halfsize < 2)
                 {
-                    note2 = 2;
+                    halfsize = 2;
                 }
 
                 // An odd half-size keeps its half point: 21 becomes 10.5pt, and reading it back
@@ -214,7 +214,7 @@ namespace Galdetec.RichCombo
                     new Font
                         (
                         this.Model.Font.FontFamily,
-                        note2 / 2.0f,
+                        halfsize / 2.0f,
                         this.Model.Font.Style
                         )
                     );

@@ -203,8 +203,7 @@ public class Util_Caret{
 								if(column<spanView.Pos.Column+spanView.Model.Text.Count){
 									int index=spanView.Pos.Column;
 									foreach(CharViewImpl ch in spanView.Model.Text){
-										Size size=ch.GetSize(spanView.Model.Font);
-										if(index==column){
+											if(index==column){
 											result_caret1.X=ch.Bounds.X;
 											result_caret1.Y=ch.Bounds.Y;
 											isExists2=true;

@@ -320,9 +320,8 @@ namespace Galdetec.RichCombo
 
 				List<Span> removeTargets = new List<Span>();
 
-				foreach(Span s1 in doc.Model.SpanList)
+				foreach(Span s2 in doc.Model.SpanList)
 				{
-					Span s2 = s1;
 					if (s2 is StringSpanViewImpl)
 					{
 						StringSpanViewImpl s = (StringSpanViewImpl)s2;
@@ -375,8 +374,7 @@ namespace Galdetec.RichCombo
 				// while enumerating SpanList would throw.
 				foreach (Span r in removeTargets)
 				{
-					Span s1 = r;
-					doc.Model.SpanList.Remove(s1);
+					doc.Model.SpanList.Remove(r);
 				}
 
 				// The highlighted content is gone, so is the range.
@@ -618,20 +616,20 @@ namespace Galdetec.RichCombo
 			bool isOk = false;
 
 			// まず、UTF-8 形式の byte に変換する
-			char[] b = new Char[] { src };
+			char[] chars = new Char[] { src };
 			// The character is encoded to UTF-8 and then converted to Shift_JIS. A character that
 			// cannot be represented comes out as the encoding's replacement byte.
-			byte[] b2 = Encoding.UTF8.GetBytes(b);
+			byte[] utf8 = Encoding.UTF8.GetBytes(chars);
 
 			// 得られた UTF-8 形式の byte[] を Shift_JIS に変換する
-			byte[] euc = Encoding.Convert(Encoding.UTF8,
+			byte[] sjis = Encoding.Convert(Encoding.UTF8,
 				Encoding.GetEncoding("Shift_JIS"),
-				b2);
+				utf8);
 
 			StringBuilder sb = new StringBuilder();
 
 			// 得られた Shift_JIS 形式の byte を一つずつ 16 進数に変換してみる
-			foreach (byte s in euc)
+			foreach (byte s in sjis)
 			{
 				// Hex is lowercase with no padding. A byte of 0x8a is written as \'8a, and bytes
 				// below 0x10 come out as a single digit.

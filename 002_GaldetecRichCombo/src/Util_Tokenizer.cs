@@ -45,8 +45,6 @@ namespace Galdetec.RichCombo
                     string matchedText2 = m2.Value;
                     int matchedLen2 = matchedText2.Length;
 
-                    string sjis2 = m2.Groups[1].Value + m2.Groups[2].Value;
-
                     //1を16進数の文字列として解釈して整数に変換する
                     byte[] bytes2 = new byte[2];
                     bytes2[0] = (byte)Convert.ToInt32(m2.Groups[1].Value, 16);
@@ -90,8 +88,6 @@ namespace Galdetec.RichCombo
                 {
                     string matchedText2 = m2.Value;
                     int matchedLen2 = matchedText2.Length;
-
-                    string sjis2 = m2.Groups[1].Value + m2.Groups[2].Value;
 
                     //1を16進数の文字列として解釈して整数に変換する
                     byte[] bytes2 = new byte[2];
