@@ -87,7 +87,7 @@ namespace Galdetec.RichCombo
       int x = 0;
       int y = 0;
       int positionMaxX  = 1; // Paintが原因でゼロ除算とかを避けるために、1で初期化しています。
-      int positionY = 1; // Paintが原因でゼロ除算とかを避けるために、1で初期化しています。
+      int rowHeight = 1; // Paintが原因でゼロ除算とかを避けるために、1で初期化しています。
 
       int c = 0;
       int r = 0;
@@ -111,24 +111,24 @@ namespace Galdetec.RichCombo
           if (hasNewline) {
             // こっから下はフォントの高さが決まるのがほとんど終わり間際でないとわからなくなっちゃうので作り直してやる必要あり。
             Size szchar = TextRenderer.MeasureText(spanOfString.Model.Text[0].ToString(), font);
-            if (positionY < szchar.Height) { positionY = szchar.Height; }
-            spanOfString.Model.Text[0].Bounds = new Rectangle(x, y, szchar.Width, positionY);
-            spanOfString.SetBounds(new Point(x, y), szchar.Width, positionY);
+            if (rowHeight < szchar.Height) { rowHeight = szchar.Height; }
+            spanOfString.Model.Text[0].Bounds = new Rectangle(x, y, szchar.Width, rowHeight);
+            spanOfString.SetBounds(new Point(x, y), szchar.Width, rowHeight);
             foreach (Span span2 in spanOfAppendingUnsettled)
             {// 今まで保存行にあった objs の矩形は、ここで調整する。
               // A row's height is known only at its closing newline: the tallest character or
               // picture seen so far. Every span placed in that row is stretched to it here.
-              span2.SetHeight(positionY);
+              span2.SetHeight(rowHeight);
             }
             spanOfAppendingUnsettled.Clear();
-            y = y + positionY + 0;
+            y = y + rowHeight + 0;
             c = 0;
             n = n + 1;
             r = r + 1;
             if (positionMaxX < x + szchar.Width) { positionMaxX = x + szchar.Width; }
             x = 0;
             // Each new row restarts at height 1, not 0.
-            positionY = 1;
+            rowHeight = 1;
           }
           else {
             Size szchar;
@@ -139,7 +139,7 @@ namespace Galdetec.RichCombo
             foreach (CharViewImpl ch in spanOfString.Model.Text)
             {
               szchar = ch.GetSize(font);
-              if (positionY < szchar.Height) { positionY = szchar.Height; }
+              if (rowHeight < szchar.Height) { rowHeight = szchar.Height; }
               width += szchar.Width;
               // Characters keep their own height; the span uses the running row height, which the
               // newline later corrects.
@@ -152,7 +152,7 @@ namespace Galdetec.RichCombo
             spanOfString.Pos.Column = sp_c;
             spanOfString.Pos.Row = r;
             spanOfString.PaintsForeBrush = new SolidBrush(spanOfString.Model.ForeColor);
-            spanOfString.SetBounds(new Point(sp_x, y), width, positionY);
+            spanOfString.SetBounds(new Point(sp_x, y), width, rowHeight);
           }
         }
         else if (span is PictSpanViewImpl) {
@@ -163,7 +163,7 @@ namespace Galdetec.RichCombo
             // A picture without a metafile is given a fixed 16 px width and does not raise the row
             // height.
             pictWidth = 16; // 16 pixel....
-            spanOfPict.SetBounds(new Point(x, y), pictWidth, positionY);
+            spanOfPict.SetBounds(new Point(x, y), pictWidth, rowHeight);
           }
           else
           {// RTF情報
@@ -171,8 +171,8 @@ namespace Galdetec.RichCombo
             // gives 100 px and 1510 also gives 100.
             pictWidth = spanOfPict.ModelRtf.Picwgoal / 15; // ツイップを、単純にピクセルに置き換える。
             int pictHeight = spanOfPict.ModelRtf.Pichgoal / 15; // ツイップを、単純にピクセルに置き換える。
-            if (positionY < pictHeight) { positionY = pictHeight; }
-            spanOfPict.SetBounds(new Point(x, y), pictWidth, positionY);
+            if (rowHeight < pictHeight) { rowHeight = pictHeight; }
+            spanOfPict.SetBounds(new Point(x, y), pictWidth, rowHeight);
           }
           x += pictWidth;
           spanOfPict.Pos = new Char2Position(c, r, n);
@@ -188,13 +188,13 @@ namespace Galdetec.RichCombo
           var width = 16; // 16 pixel....
           // Other spans get a 16 px box at the caret x, but x, c and n are not advanced, so the
           // next span overlaps it.
-          span.SetBounds(new Point(x, y), width, positionY);
+          span.SetBounds(new Point(x, y), width, rowHeight);
         }
       }
 
       // Height is y, which grows when a newline span closes a row, plus the height of a last row
       // that no newline closes. Width is the widest row, never below 1.
-      if (0 < spanOfAppendingUnsettled.Count) { y += positionY; }
+      if (0 < spanOfAppendingUnsettled.Count) { y += rowHeight; }
       AppearDataSize = new Size(Math.Max(positionMaxX, x), y);
       return;
     }
